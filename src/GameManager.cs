@@ -15,7 +15,7 @@ public class GameManager : MonoBehaviour
     private int numRnd3 = 3;
 
     private BoardManager boardScript;
-    private KratipManager kratipScript;
+    private KratipManagerMP kratipScript;
     private PlayerManager playerScript;
 
     private MyDice[] dices;
@@ -160,7 +160,7 @@ public class GameManager : MonoBehaviour
         DontDestroyOnLoad(gameObject);
 
         boardScript = GetComponent<BoardManager>();
-        kratipScript = GetComponent<KratipManager>();
+        kratipScript = GetComponent<KratipManagerMP>();
         playerScript = GetComponent<PlayerManager>();
 
         InitGame();
@@ -440,6 +440,7 @@ public class GameManager : MonoBehaviour
         txtPlayerCoin.text = ownPlayer.chips.ToString("N0");
         boardScript.ClearChipsFromChannel();
         totalPayChips = 0;
+        pPayChipList.Clear();
     }
     public void PlayShakeSound()
     {

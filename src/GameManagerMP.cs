@@ -3540,7 +3540,7 @@ public class GameManagerMP: MonoBehaviour
 							cPayInListShruging.id = cPayId;
 							cPayInListShruging.isSelect = isSelect;
 							cPayInListShruging.playerIdSelect = actionPid;
-							ISVManager.Instance.Reload(1, payListShruging, null, false, false);
+							ISVManager.instance.Reload(1, payListShruging, null, false, false);
 						}
 					}
 					else
@@ -3556,7 +3556,7 @@ public class GameManagerMP: MonoBehaviour
 							cPayInListShruging.id = newCPay.id;
 							cPayInListShruging.isSelect = newCPay.isSelect;
 							cPayInListShruging.playerIdSelect = newCPay.playerIdSelect;
-							ISVManager.Instance.Reload(1, payListShruging, null, false, false);
+							ISVManager.instance.Reload(1, payListShruging, null, false, false);
 						}
 					}
 				}
@@ -3574,7 +3574,7 @@ public class GameManagerMP: MonoBehaviour
 							{
 								cPayInListShruging.amount -= amount;
 							}
-							ISVManager.Instance.Reload(1, payListShruging, null, false, false);
+							ISVManager.instance.Reload(1, payListShruging, null, false, false);
 						}
 					}
 				}
@@ -3596,13 +3596,13 @@ public class GameManagerMP: MonoBehaviour
 					{
 						cPayInListShruging.isSelect = isSelect;
 						cPayInListShruging.playerIdSelect = actionPid;
-						ISVManager.Instance.Reload(1, payListShruging, null, false, false);
+						ISVManager.instance.Reload(1, payListShruging, null, false, false);
 					}
 				}
 				if (cPayInListShruging != null && localPid != actionPid)
 				{
 					payListShruging.Remove(cPayInListShruging);
-					ISVManager.Instance.Reload(1, payListShruging, null, false, false);
+					ISVManager.instance.Reload(1, payListShruging, null, false, false);
 				}
 			}
 			else
@@ -3627,7 +3627,7 @@ public class GameManagerMP: MonoBehaviour
 							cPayInListShruging.id = 0;
 							cPayInListShruging.isSelect = isSelect;
 							cPayInListShruging.playerIdSelect = 0;
-							ISVManager.Instance.Reload(1, payListShruging, null, false, false);
+							ISVManager.instance.Reload(1, payListShruging, null, false, false);
 						}
 						Debug.Log("UpdatePayListStatusMP CPay : " + cpayUpdate.isSelect + " PlayerIdSelected : " + cpayUpdate.playerIdSelect);
 					}
@@ -3635,7 +3635,7 @@ public class GameManagerMP: MonoBehaviour
 					{
 						cPayInListShruging.isSelect = isSelect;
 						cPayInListShruging.playerIdSelect = 0;
-						ISVManager.Instance.Reload(1, payListShruging, null, false, false);
+						ISVManager.instance.Reload(1, payListShruging, null, false, false);
 					}
 				}
 			}
@@ -3866,7 +3866,7 @@ public class GameManagerMP: MonoBehaviour
 			payListShruging.RemoveAll(p => p.playerIdOrigin == aPid);
 			if (shrugState == ShrugState.ShrugSelect || shrugState == ShrugState.CatchSelect)
 			{
-				ISVManager.Instance.Reload(1, payListShruging, null, false, false);
+				ISVManager.instance.Reload(1, payListShruging, null, false, false);
 			}
 		}
 

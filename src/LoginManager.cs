@@ -44,7 +44,7 @@ public class LoginManager : MonoBehaviour {
 		roomOptions.MaxPlayers = 8;
 
 		string[] customPropertiesForLobby = { "roomtype"};
-		roomOptions.CustomRoomProperties = new ExitGames.Client.Photon.Hashtable() { { "roomtype", ApplicationModelMP.roomType } };
+		roomOptions.CustomRoomProperties = new ExitGames.Client.Photon.Hashtable() { { "roomtype", (int)ApplicationModelMP.roomType } };
 		roomOptions.CustomRoomPropertiesForLobby = customPropertiesForLobby;
 		PhotonNetwork.CreateRoom(null, roomOptions, TypedLobby.Default);
 	}

@@ -1,0 +1,120 @@
+// Stand-in for Unity's UnityEngine.GameObject: components, active state, tags, lookup by name and tag, SendMessage.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		internal bool activeSelfValue = true;
+		internal bool keepOnLoad;
+		internal bool isPrefab;
+		string objName;
+
+		public Transform transform { get; private set; }
+		public string tag { get; set; } = "Untagged";
+		public int layer { get; set; }
+		public GameObject gameObject { get { return this; } }
+		public override string name { get { return objName; } set { objName = value; } }
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, true) { }
+		internal GameObject(string name, bool root)
+		{
+			objName = name;
+			transform = new Transform();
+			Attach(transform);
+			if (root) Engine.roots.Add(this);
+		}
+
+		internal void Attach(Component c)
+		{
+			c.gameObject = this;
+			components.Add(c);
+		}
+
+		public bool activeSelf { get { return activeSelfValue; } }
+		public bool activeInHierarchy
+		{
+			get
+			{
+				for (Transform t = transform; t != null; t = t.parent)
+					if (!t.gameObject.activeSelfValue || t.gameObject.isPrefab || t.gameObject.destroyed) return false;
+				return true;
+			}
+		}
+
+		public void SetActive(bool value)
+		{
+			if (activeSelfValue == value) return;
+			bool was = activeInHierarchy;
+			activeSelfValue = value;
+			bool now = activeInHierarchy;
+			if (!was && now) Engine.AwakeTree(this);
+			else if (was && !now) Engine.DisableTree(this);
+		}
+
+		public bool CompareTag(string t) { return tag == t; }
+
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public Component AddComponent(Type type)
+		{
+			var c = (Component)Activator.CreateInstance(type, true);
+			Attach(c);
+			Engine.Added(c);
+			return c;
+		}
+
+		public T GetComponent<T>() { return transform.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return transform.GetComponent(type); }
+		public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T>(bool includeInactive) { return transform.GetComponentInChildren<T>(includeInactive); }
+		public T[] GetComponents<T>() { return transform.GetComponents<T>(); }
+		public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.GetComponentsInChildren<T>(includeInactive); }
+
+		public void SendMessage(string methodName) { SendMessage(methodName, null); }
+		public void SendMessage(string methodName, object value)
+		{
+			object[] args = value == null ? new object[0] : new[] { value };
+			foreach (Component c in components.ToArray())
+				if (c is MonoBehaviour mb && !mb.destroyed) Engine.CallMessage(mb, methodName, args);
+		}
+
+		/// <summary>The first active GameObject with that name (a "a/b" path looks under root "a").</summary>
+		public static GameObject Find(string name)
+		{
+			if (name.Contains("/"))
+			{
+				string[] parts = name.TrimStart('/').Split('/', 2);
+				foreach (GameObject r in Engine.roots)
+					if (r.name == parts[0] && r.activeInHierarchy && !r.destroyed)
+					{
+						Transform t = r.transform.Find(parts[1]);
+						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+					}
+				return null;
+			}
+			foreach (GameObject go in Engine.AllObjects())
+				if (go.name == name && go.activeInHierarchy) return go;
+			return null;
+		}
+
+		public static GameObject FindGameObjectWithTag(string tag)
+		{
+			foreach (GameObject go in Engine.AllObjects())
+				if (go.tag == tag && go.activeInHierarchy) return go;
+			return null;
+		}
+		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			var list = new List<GameObject>();
+			foreach (GameObject go in Engine.AllObjects())
+				if (go.tag == tag && go.activeInHierarchy) list.Add(go);
+			return list.ToArray();
+		}
+	}
+}

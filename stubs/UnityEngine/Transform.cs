@@ -1,0 +1,95 @@
+// Stand-in for Unity's UnityEngine.Transform: parent and children, positions (parent scale, no rotation of children), scale, Euler angles.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Transform : Component, IEnumerable
+	{
+		internal readonly List<Transform> children = new List<Transform>();
+		Transform parentValue;
+		Vector3 euler;
+
+		public Vector3 localPosition { get; set; }
+		public Vector3 localScale { get; set; } = Vector3.one;
+
+		public Transform parent { get { return parentValue; } set { SetParent(value); } }
+		public Transform root { get { Transform t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
+		public int childCount { get { return children.Count; } }
+		public Transform GetChild(int index) { return children[index]; }
+		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+
+		public Vector3 lossyScale
+		{
+			get { Vector3 s = localScale; return parentValue == null ? s : Vector3.Scale(parentValue.lossyScale, s); }
+		}
+		public Vector3 position
+		{
+			get { return parentValue == null ? localPosition : parentValue.position + Vector3.Scale(parentValue.lossyScale, localPosition); }
+			set
+			{
+				if (parentValue == null) { localPosition = value; return; }
+				Vector3 s = parentValue.lossyScale, d = value - parentValue.position;
+				localPosition = new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
+			}
+		}
+
+		// Angles read back in 0..360, as Unity reports them.
+		public Vector3 localEulerAngles { get { return euler; } set { euler = new Vector3(Wrap(value.x), Wrap(value.y), Wrap(value.z)); } }
+		public Vector3 eulerAngles
+		{
+			get { return parentValue == null ? euler : new Vector3(Wrap(parentValue.eulerAngles.x + euler.x), Wrap(parentValue.eulerAngles.y + euler.y), Wrap(parentValue.eulerAngles.z + euler.z)); }
+			set { Vector3 p = parentValue == null ? Vector3.zero : parentValue.eulerAngles; localEulerAngles = value - p; }
+		}
+		public Quaternion localRotation { get { return Quaternion.Euler(localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
+		public Quaternion rotation { get { return Quaternion.Euler(eulerAngles); } set { eulerAngles = value.eulerAngles; } }
+		static float Wrap(float a) { a %= 360f; return a < 0 ? a + 360f : a; }
+
+		public void Rotate(float x, float y, float z) { localEulerAngles = euler + new Vector3(x, y, z); }
+		public void Rotate(Vector3 e) { Rotate(e.x, e.y, e.z); }
+		public void Translate(Vector3 v) { position = position + v; }
+		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+
+		public void SetParent(Transform p) { SetParent(p, true); }
+		public void SetParent(Transform p, bool worldPositionStays)
+		{
+			Vector3 world = position;
+			SetParentRaw(p);
+			if (worldPositionStays) position = world;
+		}
+		internal void SetParentRaw(Transform p)
+		{
+			if (parentValue != null) parentValue.children.Remove(this);
+			else Engine.roots.Remove(gameObject);
+			parentValue = p;
+			if (p != null) p.children.Add(this);
+			else Engine.roots.Add(gameObject);
+		}
+
+		public int GetSiblingIndex() { return parentValue == null ? Engine.roots.IndexOf(gameObject) : parentValue.children.IndexOf(this); }
+		public void SetSiblingIndex(int index)
+		{
+			if (parentValue == null) return;
+			parentValue.children.Remove(this);
+			parentValue.children.Insert(System.Math.Min(index, parentValue.children.Count), this);
+		}
+		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+		public void SetAsFirstSibling() { SetSiblingIndex(0); }
+
+		/// <summary>A child by name, or by a path of names "a/b".</summary>
+		public Transform Find(string n)
+		{
+			Transform t = this;
+			foreach (string part in n.Split('/'))
+			{
+				Transform found = null;
+				foreach (Transform c in t.children)
+					if (c.gameObject.name == part && !c.destroyed) { found = c; break; }
+				if (found == null) return null;
+				t = found;
+			}
+			return t;
+		}
+		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentValue) if (t == p) return true; return false; }
+	}
+}

@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Mirelix;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>The Slot scene's jobs (S1–S3) as a player runs them, and the rules they rest on.</summary>
+public class SlotTests : IDisposable
+{
+	readonly string dir = Path.Combine(Path.GetTempPath(), "slot-tests-" + Guid.NewGuid().ToString("N"));
+
+	public SlotTests()
+	{
+		Directory.CreateDirectory(dir);
+		HostCommands.RealTime = false;
+		Scenes.RegisterAll();
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		Directory.Delete(dir, true);
+	}
+
+	/// <summary>A new start of the game: fresh engine, the Slot scene (PlayerPrefs kept in this test's file).</summary>
+	void Open()
+	{
+		Engine.Reset();
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(dir, "prefs.txt"));
+		SceneManager.LoadScene("Slot");
+		Run("wait 0.1");
+	}
+
+	static string Run(params string[] lines) { return string.Concat(lines.Select(HostCommands.Execute)); }
+	static string Show() { return Run("show"); }
+
+	/// <summary>The game's own call of a SlotGuiController method (internal ones too, with callbacks).</summary>
+	static void Gui(string method, params object[] args)
+	{
+		typeof(SlotGuiController).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+			.First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(SlotGuiController.Instance, args);
+	}
+
+	[Fact]
+	public void S1_DailyRewardShowsMessageThenAddsKeptCoins()
+	{
+		Open();
+		Run("call DailyRewardController GetReward", "wait 1.4");
+		Assert.DoesNotContain("Your reward", Show());
+		Run("wait 0.2");
+		string shown = Show();
+		Assert.Contains("DailyRewardPrefabCaption: Daily Reward!!!", shown);
+		Assert.Contains("DailyRewardPrefabMessage: Your reward: 100", shown);
+		Assert.Contains("Coins: 0", shown);
+		Run("wait 0.5");
+		Assert.Contains("Coins: 100", Show());
+		TimeSpan rest = TimeSpan.Parse(Run("call DailyRewardController GetTimeRest").Trim().Substring(3));
+		Assert.InRange(rest.TotalHours, 23.9, 24.0);
+		Run("wait 3");
+		Assert.DoesNotContain("Your reward", Show());
+
+		Open();
+		Assert.Contains("Coins: 100", Show());
+	}
+
+	[Fact]
+	public void RewardsWrapRoundResetStartsAgainAndNoRewardsDoNothing()
+	{
+		Open();
+		PlayerPrefs.SetInt("last_reward", 4);
+		string log = Run("call DailyRewardController GetReward", "call DailyRewardController GetReward", "call DailyRewardController GetReward",
+			"call DailyRewardController ResetReward", "call DailyRewardController GetReward", "wait 2.5");
+		Assert.Equal(new[] { "1 : 200", "2 : 500", "0 : 100", "0 : 100" },
+			log.Split('\n').Where(l => l.StartsWith("get reward: ")).Select(l => l.Substring(12).Trim()));
+		Assert.Contains("Coins: 900", Show());
+
+		DailyRewardController daily = Engine.Find("DailyRewardController").GetComponent<DailyRewardController>();
+		typeof(DailyRewardController).GetField("rewards", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(daily, new List<Reward>());
+		Assert.Equal("", Run("call DailyRewardController GetReward", "wait 2.5"));
+		Assert.Equal(1, PlayerPrefs.GetInt("last_reward"));
+		Assert.Contains("Coins: 900", Show());
+	}
+
+	[Fact]
+	public void S2_PopupsOpenAndBigWinShowsItsMessage()
+	{
+		Open();
+		Run("call SlotGuiController ShowMainMenu", "call SlotGuiController ShowSettings", "call SlotGuiController ShowShop",
+			"call LobbyController Slider_Click", "call SlotGuiController ShowLevelXP 7");
+		bool done = false;
+		Gui("ShowMessageBigWin", "Big", "Win", 3f, (Action)(() => done = true));
+		string shown = Show();
+		foreach (string popUp in new[] { "MainMenuWindowPrefab", "SettingsWindowPrefab", "LevelXPWindowPrefab", "BigWinPrefab" })
+			Assert.Contains(popUp + "(Clone): [" + popUp + "]", shown);
+		Assert.Equal(2, shown.Split('\n').Count(l => l.StartsWith("ShopWindowPrefab(Clone)")));
+		Assert.Contains("XPValue: 07.0", shown);
+		Assert.Contains("BigWinPrefabMessage: Win", shown);
+		Run("wait 3.1");
+		Assert.True(done);
+		Assert.DoesNotContain("BigWinPrefab", Show());
+	}
+
+	[Theory]
+	[InlineData("ShowMessageLevelUpCongratulation", "LevelUpCongratulationPrefab", "YesButton_Click", "yes")]
+	[InlineData("ShowMessageAbout", "AboutPrefab", "CancelButton_Click", "cancel")]
+	[InlineData("ShowMessageBigDeal", "BigDealPrefab", "NoButton_Click", "no")]
+	public void MessagesWaitForAButtonAndRunItsCallback(string method, string prefab, string button, string expected)
+	{
+		Open();
+		var ran = new List<string>();
+		Gui(method, "Caption", "Text", (Action)(() => ran.Add("yes")), (Action)(() => ran.Add("cancel")), (Action)(() => ran.Add("no")));
+		Run("wait 5");
+		Assert.Contains(prefab + "Caption: Caption", Show());
+		Assert.Empty(ran);
+		Run("call " + prefab + "(Clone) " + button, "wait 0.1");
+		Assert.Equal(new[] { expected }, ran);
+		Assert.DoesNotContain(prefab, Show());
+	}
+
+	[Theory]
+	[InlineData(JackPotType.None)]
+	[InlineData(JackPotType.Mini)]
+	[InlineData(JackPotType.Maxi)]
+	[InlineData(JackPotType.Mega)]
+	[InlineData((JackPotType)7)]
+	public void JackpotTiersShowTheirPrefabNoneOnlyCallsBack(JackPotType type)
+	{
+		bool tier = type >= JackPotType.Mini && type <= JackPotType.Mega;
+		Open();
+		bool done = false;
+		Gui("ShowMessageJackpot", 2f, "Jackpot!", type, (Action)(() => done = true));
+		Run("wait 0.1");
+		Assert.Equal(tier, Show().Contains(type + "JackpotPrefabMessage: Jackpot!"));
+		Assert.Equal(type == JackPotType.None, done);
+		Run("wait 2");
+		Assert.Equal(tier || type == JackPotType.None, done);
+		Assert.DoesNotContain("Jackpot", Show());
+
+		Gui("ShowMessageJackpot", "Again", type);
+		Run("wait 5");
+		Assert.Equal(tier, Show().Contains(type + "JackpotPrefabMessage: Again"));
+	}
+
+	[Fact]
+	public void S3_SceneLoadLoadsTheSceneOfThatBuildIndex()
+	{
+		Open();
+		Run("call LobbyController SceneLoad 2", "wait 0.1");
+		Assert.Equal("Hilo", SceneManager.GetActiveScene().name);
+		Assert.Null(Engine.Find("SlotGuiController"));
+	}
+
+	[Fact]
+	public void SecondSlotGuiControllerDestroysItself()
+	{
+		Open();
+		SlotGuiController first = SlotGuiController.Instance;
+		SceneKit.Add<SlotGuiController>("SecondGui");
+		Run("wait 0.1");
+		Assert.True(first != null);
+		Assert.Same(first, SlotGuiController.Instance);
+		Assert.Null(Engine.Find("SecondGui"));
+	}
+}
