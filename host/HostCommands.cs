@@ -115,6 +115,7 @@ public static class HostCommands
 	static object Arg(string s, Type t)
 	{
 		var inv = CultureInfo.InvariantCulture;
+		if (s == "null" && !t.IsValueType) return null;
 		if (t == typeof(string)) return s;
 		if (t == typeof(int)) return int.Parse(s, inv);
 		if (t == typeof(long)) return long.Parse(s, inv);

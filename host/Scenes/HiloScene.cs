@@ -38,7 +38,7 @@ public static class HiloScene
 	/// </summary>
 	static readonly string[] callTexts =
 	{
-		"3-4-5", "4-5-6", "Big Six", "Small Three", "Call4", "Call5", "6-5-3", "6-5-2", "Small One", "Call9", "1-2-3",
+		"3-4-5", "4-5-6", "High Side", "Low Three", "Call 4", "Call 5", "6-5-3", "6-5-2", "Low One-Four", "Call 9", "1-2-3",
 	};
 
 	public static void Build()

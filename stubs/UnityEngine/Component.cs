@@ -71,7 +71,7 @@ namespace UnityEngine
 				if (enabledValue == value) return;
 				enabledValue = value;
 				if (this is MonoBehaviour mb && mb.awoken && gameObject.activeInHierarchy)
-					Engine.CallMessage(mb, value ? "OnEnable" : "OnDisable");
+					Engine.CallIfDefined(mb, value ? "OnEnable" : "OnDisable");
 			}
 		}
 		public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }

@@ -187,7 +187,7 @@ namespace UnityEngine
 			}
 		}
 
-		static void CallIfDefined(MonoBehaviour mb, string name)
+		internal static void CallIfDefined(MonoBehaviour mb, string name)
 		{
 			MethodInfo m = FindMethod(mb.GetType(), name, 0);
 			if (m != null) Guard(() => m.Invoke(mb, null));
