@@ -3278,6 +3278,10 @@ public class GameManagerMP: MonoBehaviour
 			m_PhotonView.RPC("UpdatePayListStatusMP", PhotonTargets.All, cpayid, isNewCPayId, localPid, isSelect,
 			cPay.playerId, cPay.channelId, (int)cPay.amount, cPay.playerIdOrigin, cPay.channelIdOrigin);
 		}
+		if (isSelect != cPay.isSelect)
+		{
+			shrugedOrCatchedChips = (ObscuredInt)shrugedOrCatchedChips + (isSelect ? 1 : -1) * CalculateReserveChip(cPay.channelId, cPay.amount, cPay.xMultiply);
+		}
 	}
 
 	void Shrug(int cidTo)

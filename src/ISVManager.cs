@@ -49,7 +49,7 @@ namespace OneP.Samples
 
 		public void OnItemClick(int index)
 		{
-			if (listType != 1 || index >= payItems.Count)
+			if (listType != 1 || index >= payItems.Count || !items[index].activeInHierarchy)
 			{
 				return;
 			}

@@ -163,13 +163,16 @@ public class PlayerManagerMP : MonoBehaviour
 		return players[sid - 1].isAvaliable;
 	}
 
+	/// <summary>
+	/// Shows the seat's player as its Photon properties stand now (counts change after each round).
+	/// </summary>
 	public void ViewInfo(int sid)
 	{
-		PlayerMP p = players[sid - 1].player;
-		if (p == null)
+		if (players[sid - 1].player == null)
 		{
 			return;
 		}
+		PlayerMP p = GameManagerMP.GetPlayerData(players[sid - 1].player.id) ?? players[sid - 1].player;
 		txtInfoName.text = p.name;
 		txtInfoChips.text = players[sid - 1].txtPChips.text;
 		txtInfoLevel.text = "Lv." + LevelManager.GetLevel(p.experience);

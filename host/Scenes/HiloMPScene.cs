@@ -128,6 +128,7 @@ public static class HiloMPScene
 		gm.txtProfit = SceneKit.Text("Profit", ui);
 		gm.historyGroup = history;
 		gm.btnRiseObject = SceneKit.Button("BtnRise", ui, "Stand up").gameObject;
+		SceneKit.Button("BtnMenu", ui, "Menu"); // BackToMenu
 		gm.pnPlayObject = SceneKit.Obj("PnPlay", ui);
 		gm.myChips = new GameManagerMP.MyChip[4];
 		for (int i = 0; i < 4; i++)
@@ -196,6 +197,7 @@ public static class HiloMPScene
 		gm.pnWaitingRoom = SceneKit.Off(SceneKit.Obj("PnWaitingRoom", ui));
 		gm.txtWRTitle = SceneKit.Text("WaitingRoomTitle", gm.pnWaitingRoom);
 		gm.txtWRDetail = SceneKit.Text("WaitingRoomDetail", gm.pnWaitingRoom);
+		SceneKit.Button("BtnLeaveWaitingRoom", gm.pnWaitingRoom, "Leave"); // BackToMenu: the frame loop stops while waiting
 		gm.textChallengeType = new[] { "10 rounds, 3 players, fee 10,000", "10 rounds, 5 players, fee 50,000", "10 rounds, 8 players, fee 100,000", "Waiting for players" };
 		gm.pnChallengeFinish = SceneKit.Off(SceneKit.Obj("PnChallengeFinish", ui));
 		gm.txtCHDetail = SceneKit.Text("ChallengeResult", gm.pnChallengeFinish);
