@@ -4,15 +4,10 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Builds the HiloMP scene: the objects and inspector values its scripts read. The board's fields
-/// (ids, rates, tap points) are the Hilo scene's (HiloScene.Fields).
+/// (ids, rates, tap points) and the result call texts are the Hilo scene's (HiloScene.Fields, CallTexts).
 /// </summary>
 public static class HiloMPScene
 {
-	static readonly string[] callTexts =
-	{
-		"3-4-5", "4-5-6", "Big Six", "Small Three", "Call4", "Call5", "6-5-3", "6-5-2", "Small One", "Call9", "1-2-3",
-	};
-
 	public static void Build()
 	{
 		// The GameManagerMP finds its board, bowl, seats and PhotonView on its own object; RPCs go to
@@ -25,17 +20,7 @@ public static class HiloMPScene
 		PlayerManagerMP players = game.AddComponent<PlayerManagerMP>();
 		GameManagerMP gm = game.AddComponent<GameManagerMP>();
 
-		// Dice faces 1-6.
-		GameObject diceHolder = SceneKit.Obj("Dices", game);
-		board.allDice = new MyDice[6];
-		for (int i = 0; i < 6; i++)
-		{
-			MyDice d = SceneKit.Add<MyDice>("Dice" + (i + 1), diceHolder);
-			d.value = i + 1;
-			d.image = SceneKit.Sprite("dice" + (i + 1));
-			d.imgShow = d.image;
-			board.allDice[i] = d;
-		}
+		board.allDice = HiloScene.Dices(game);
 
 		// Board fields: FieldNChips shows the table's chips and total while any lie there,
 		// FieldNBet the own stake.
@@ -57,30 +42,14 @@ public static class HiloMPScene
 		{
 			board.spResultBlackBlocks[i] = SceneKit.Off(SceneKit.SpriteObj("Block" + i, boardObj, "black").gameObject);
 		}
-		board.resultCallTextList = callTexts;
+		board.resultCallTextList = HiloScene.CallTexts;
 		GameObject chipMove = SceneKit.Prefab("ChipMove");
 		chipMove.AddComponent<SpriteRenderer>();
 		chipMove.AddComponent<ChipMove>();
 		board.ChipMoveGO = chipMove;
 		board.spHands = SceneKit.Sprites("handLeft", "handRight");
 
-		// The bowl, the dice under it, the result and ten history rows.
-		GameObject bowl = SceneKit.Obj("Kratip", null, 0, 2.95f);
-		bowl.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-		kratip.kratipObj = bowl;
-		kratip.goClose = SceneKit.SpriteObj("KratipClose", bowl, "kratipClose").gameObject;
-		kratip.goOpen = SceneKit.SpriteObj("KratipOpen", bowl, "kratipOpen").gameObject;
-		kratip.goDiceShow1 = SceneKit.SpriteObj("DiceShow1", bowl, "dice4").gameObject;
-		kratip.goDiceShow2 = SceneKit.SpriteObj("DiceShow2", bowl, "dice4").gameObject;
-		kratip.goDiceShow3 = SceneKit.SpriteObj("DiceShow3", bowl, "dice4").gameObject;
-		kratip.txtResult = SceneKit.TextMesh("Result", null, "", 5.5f, 3.5f);
-		kratip.currentResult = ResultRow("Result", null, 5.5f, 3f);
-		GameObject history = SceneKit.Obj("History", null, -6.5f, 3f);
-		kratip.historyResults = new KratipManagerMP.ResultDice[10];
-		for (int i = 0; i < 10; i++)
-		{
-			kratip.historyResults[i] = ResultRow("History" + (i + 1), history, 0, -0.4f * i);
-		}
+		GameObject history = HiloScene.Bowl(kratip, -6.5f);
 
 		// Seats PS1-PS4 down the left of the board, PS5-PS8 up the right; tap one to sit or to
 		// see who sits there.
@@ -202,14 +171,5 @@ public static class HiloMPScene
 		gm.pnChallengeFinish = SceneKit.Off(SceneKit.Obj("PnChallengeFinish", ui));
 		gm.txtCHDetail = SceneKit.Text("ChallengeResult", gm.pnChallengeFinish);
 		gm.textChallengeResult = new[] { "You win", " chips", " and 5 points", " and 25 points", " and 50 points", "You lose" };
-	}
-
-	static KratipManagerMP.ResultDice ResultRow(string name, GameObject parent, float x, float y)
-	{
-		GameObject row = SceneKit.Obj(name + "Row", parent, x, y);
-		return new KratipManagerMP.ResultDice(
-			SceneKit.SpriteObj(name + "Dice1", row, null, -0.4f).gameObject,
-			SceneKit.SpriteObj(name + "Dice2", row).gameObject,
-			SceneKit.SpriteObj(name + "Dice3", row, null, 0.4f).gameObject);
 	}
 }

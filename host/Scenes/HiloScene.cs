@@ -36,7 +36,7 @@ public static class HiloScene
 	/// <summary>
 	/// The result call texts BoardManager picks by index (CheckResultCallText).
 	/// </summary>
-	static readonly string[] callTexts =
+	public static readonly string[] CallTexts =
 	{
 		"3-4-5", "4-5-6", "High Side", "Low Three", "Call 4", "Call 5", "6-5-3", "6-5-2", "Low One-Four", "Call 9", "1-2-3",
 	};
@@ -52,17 +52,7 @@ public static class HiloScene
 		SoundManager sound = SceneKit.Add<SoundManager>("SoundManager");
 		sound.efxSource = sound.gameObject.AddComponent<AudioSource>();
 
-		// Dice faces 1-6.
-		GameObject diceHolder = SceneKit.Obj("Dices", game);
-		board.allDice = new MyDice[6];
-		for (int i = 0; i < 6; i++)
-		{
-			MyDice d = SceneKit.Add<MyDice>("Dice" + (i + 1), diceHolder);
-			d.value = i + 1;
-			d.image = SceneKit.Sprite("dice" + (i + 1));
-			d.imgShow = d.image;
-			board.allDice[i] = d;
-		}
+		board.allDice = Dices(game);
 
 		// Board fields: each shows a chip and its stake while chips lie on it.
 		GameObject boardObj = SceneKit.Obj("Board");
@@ -80,25 +70,9 @@ public static class HiloScene
 		{
 			board.spResultBlackBlocks[i] = SceneKit.Off(SceneKit.SpriteObj("Block" + i, boardObj, "black").gameObject);
 		}
-		board.resultCallTextList = callTexts;
+		board.resultCallTextList = CallTexts;
 
-		// The bowl, the dice under it, the result and ten history rows.
-		GameObject bowl = SceneKit.Obj("Kratip", null, 0, 2.95f);
-		bowl.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-		kratip.kratipObj = bowl;
-		kratip.goClose = SceneKit.SpriteObj("KratipClose", bowl, "kratipClose").gameObject;
-		kratip.goOpen = SceneKit.SpriteObj("KratipOpen", bowl, "kratipOpen").gameObject;
-		kratip.goDiceShow1 = SceneKit.SpriteObj("DiceShow1", bowl, "dice4").gameObject;
-		kratip.goDiceShow2 = SceneKit.SpriteObj("DiceShow2", bowl, "dice4").gameObject;
-		kratip.goDiceShow3 = SceneKit.SpriteObj("DiceShow3", bowl, "dice4").gameObject;
-		kratip.txtResult = SceneKit.TextMesh("Result", null, "", 5.5f, 3.5f);
-		kratip.currentResult = ResultRow("Result", null, 5.5f, 3f);
-		GameObject history = SceneKit.Obj("History", null, -6f, 3f);
-		kratip.historyResults = new KratipManagerMP.ResultDice[10];
-		for (int i = 0; i < 10; i++)
-		{
-			kratip.historyResults[i] = ResultRow("History" + (i + 1), history, 0, -0.4f * i);
-		}
+		GameObject history = Bowl(kratip, -6f);
 
 		// Seats PS1-PS8, left and right of the board.
 		players.seatTexts = new TextMesh[8];
@@ -141,6 +115,49 @@ public static class HiloScene
 		gm.audioGameOvers = new[] { SceneKit.Clip("gameover") };
 		gm.audioPayCoin = SceneKit.Clip("coin");
 		gm.audioWin = SceneKit.Clip("win");
+	}
+
+	/// <summary>
+	/// Dice faces 1-6, with sprites dice1..dice6.
+	/// </summary>
+	public static MyDice[] Dices(GameObject game)
+	{
+		GameObject diceHolder = SceneKit.Obj("Dices", game);
+		MyDice[] dices = new MyDice[6];
+		for (int i = 0; i < 6; i++)
+		{
+			MyDice d = SceneKit.Add<MyDice>("Dice" + (i + 1), diceHolder);
+			d.value = i + 1;
+			d.image = SceneKit.Sprite("dice" + (i + 1));
+			d.imgShow = d.image;
+			dices[i] = d;
+		}
+		return dices;
+	}
+
+	/// <summary>
+	/// The bowl, the dice under it, the result and ten history rows (both tables have the same);
+	/// returns the history group.
+	/// </summary>
+	public static GameObject Bowl(KratipManagerMP kratip, float historyX)
+	{
+		GameObject bowl = SceneKit.Obj("Kratip", null, 0, 2.95f);
+		bowl.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
+		kratip.kratipObj = bowl;
+		kratip.goClose = SceneKit.SpriteObj("KratipClose", bowl, "kratipClose").gameObject;
+		kratip.goOpen = SceneKit.SpriteObj("KratipOpen", bowl, "kratipOpen").gameObject;
+		kratip.goDiceShow1 = SceneKit.SpriteObj("DiceShow1", bowl, "dice4").gameObject;
+		kratip.goDiceShow2 = SceneKit.SpriteObj("DiceShow2", bowl, "dice4").gameObject;
+		kratip.goDiceShow3 = SceneKit.SpriteObj("DiceShow3", bowl, "dice4").gameObject;
+		kratip.txtResult = SceneKit.TextMesh("Result", null, "", 5.5f, 3.5f);
+		kratip.currentResult = ResultRow("Result", null, 5.5f, 3f);
+		GameObject history = SceneKit.Obj("History", null, historyX, 3f);
+		kratip.historyResults = new KratipManagerMP.ResultDice[10];
+		for (int i = 0; i < 10; i++)
+		{
+			kratip.historyResults[i] = ResultRow("History" + (i + 1), history, 0, -0.4f * i);
+		}
+		return history;
 	}
 
 	static KratipManagerMP.ResultDice ResultRow(string name, GameObject parent, float x, float y)
