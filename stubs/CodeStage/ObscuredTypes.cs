@@ -22,7 +22,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
 		public static implicit operator int(ObscuredInt value) { return value.hidden ^ value.key; }
 		public static ObscuredInt operator ++(ObscuredInt a) { return new ObscuredInt((int)a + 1); }
-		public static ObscuredInt operator --(ObscuredInt a) { return new ObscuredInt((int)a - 1); }
 
 		public bool Equals(ObscuredInt other) { return (int)this == (int)other; }
 		public override bool Equals(object obj) { return obj is ObscuredInt o ? Equals(o) : obj is int i && i == (int)this; }
@@ -43,8 +42,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredLong(long value) { return new ObscuredLong(value); }
 		public static implicit operator long(ObscuredLong value) { return value.hidden ^ value.key; }
-		public static ObscuredLong operator ++(ObscuredLong a) { return new ObscuredLong((long)a + 1); }
-		public static ObscuredLong operator --(ObscuredLong a) { return new ObscuredLong((long)a - 1); }
 
 		public bool Equals(ObscuredLong other) { return (long)this == (long)other; }
 		public override bool Equals(object obj) { return obj is ObscuredLong o ? Equals(o) : obj is long l && l == (long)this; }

@@ -6,7 +6,6 @@ namespace ExitGames.Client.Photon
 	public class Hashtable : Dictionary<object, object>
 	{
 		public Hashtable() { }
-		public Hashtable(IDictionary<object, object> source) : base(source) { }
 
 		public new object this[object key]
 		{

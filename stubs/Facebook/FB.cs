@@ -7,8 +7,6 @@ namespace Facebook.Unity
 {
 	public interface ILoginResult
 	{
-		AccessToken AccessToken { get; }
-		bool Cancelled { get; }
 	}
 
 	public class AccessToken
@@ -25,8 +23,6 @@ namespace Facebook.Unity
 
 	class LoginResult : ILoginResult
 	{
-		public AccessToken AccessToken { get { return AccessToken.CurrentAccessToken; } }
-		public bool Cancelled { get { return AccessToken == null; } }
 	}
 
 	public static class FB

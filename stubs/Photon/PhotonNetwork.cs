@@ -70,13 +70,6 @@ public static class PhotonNetwork
 		return true;
 	}
 
-	public static void Disconnect()
-	{
-		client?.Disconnect();
-	}
-
-	public static bool JoinRandomRoom() { return JoinRandomRoom(null, 0); }
-
 	public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers)
 	{
 		if (!connected || inRoom) { Debug.LogError("JoinRandomRoom failed: not connected to the master server."); return false; }

@@ -10,7 +10,6 @@ public class PhotonPlayer
 	public string NickName { get; set; }
 	public bool IsLocal { get; internal set; }
 	public Hashtable CustomProperties { get; internal set; } = new Hashtable();
-	public bool IsMasterClient { get { return client != null && client.InRoom && client.MasterActor == ID; } }
 
 	internal PhotonPlayer(RelayClient client, int id, string nickName, bool isLocal)
 	{
@@ -86,7 +85,7 @@ public class AuthenticationValues
 [AttributeUsage(AttributeTargets.Method)]
 public class PunRPC : Attribute { }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllBufferedViaServer }
 
 public class PhotonStream { }
 

@@ -1,6 +1,5 @@
 // Stand-in for PUN classic's PhotonView: a scene component with a viewID (set by the scene builder) that sends RPCs by
 // method name; an RPC arriving runs each [PunRPC] method of that name and argument types on the components of its GameObject.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

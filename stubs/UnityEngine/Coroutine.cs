@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Coroutine, YieldInstruction, WaitForSeconds and WaitForEndOfFrame.
+// Stand-in for Unity's UnityEngine.Coroutine, YieldInstruction and WaitForSeconds.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -22,7 +22,4 @@ namespace UnityEngine
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-
-	/// <summary>Resumes in the next frame here.</summary>
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 }

@@ -18,7 +18,7 @@ namespace UnityEngine
 		static List<Component> buildAdded;
 		internal static bool inStep;
 
-		class InvokeEntry { public MonoBehaviour target; public string method; public float due, repeat; }
+		class InvokeEntry { public MonoBehaviour target; public string method; public float due; }
 
 		public static void Post(Action action) { lock (posted) posted.Enqueue(action); }
 
@@ -211,17 +211,9 @@ namespace UnityEngine
 		static void Guard(Action a) { Guard(() => { a(); return null; }); }
 
 		// ---- Invoke ----
-		internal static void AddInvoke(MonoBehaviour mb, string method, float delay, float repeat)
+		internal static void AddInvoke(MonoBehaviour mb, string method, float delay)
 		{
-			invokes.Add(new InvokeEntry { target = mb, method = method, due = Time.time + delay, repeat = repeat });
-		}
-		internal static void CancelInvoke(MonoBehaviour mb, string method)
-		{
-			invokes.RemoveAll(i => i.target == (object)mb && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour mb, string method)
-		{
-			return invokes.Exists(i => i.target == (object)mb && i.method == method);
+			invokes.Add(new InvokeEntry { target = mb, method = method, due = Time.time + delay });
 		}
 		static void RunInvokes()
 		{
@@ -232,7 +224,7 @@ namespace UnityEngine
 					if (i.due <= Time.time && (next == null || i.due < next.due)) next = i;
 				if (next == null) return;
 				if (next.target.destroyed) { invokes.Remove(next); continue; }
-				if (next.repeat > 0) next.due += next.repeat; else invokes.Remove(next);
+				invokes.Remove(next);
 				CallMessage(next.target, next.method);
 			}
 		}
@@ -246,11 +238,6 @@ namespace UnityEngine
 			coroutines.Add(co);
 			Advance(co);
 			return co;
-		}
-		internal static void StopCoroutines(MonoBehaviour mb, IEnumerator routine)
-		{
-			foreach (Coroutine co in coroutines)
-				if (co.owner == (object)mb && (routine == null || co.stack.Contains(routine))) co.stopped = true;
 		}
 		static void RunCoroutines()
 		{

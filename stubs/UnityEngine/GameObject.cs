@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.GameObject: components, active state, tags, lookup by name and tag, SendMessage.
+// Stand-in for Unity's UnityEngine.GameObject: components, active state, tags, lookup by name and tag.
 using System;
 using System.Collections.Generic;
 
@@ -14,8 +14,6 @@ namespace UnityEngine
 
 		public Transform transform { get; private set; }
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
-		public GameObject gameObject { get { return this; } }
 		public override string name { get { return objName; } set { objName = value; } }
 
 		public GameObject() : this("New Game Object") { }
@@ -55,8 +53,6 @@ namespace UnityEngine
 			else if (was && !now) Engine.DisableTree(this);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
@@ -68,19 +64,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return transform.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return transform.GetComponent(type); }
-		public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return transform.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponents<T>() { return transform.GetComponents<T>(); }
-		public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.GetComponentsInChildren<T>(includeInactive); }
-
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
-		public void SendMessage(string methodName, object value)
-		{
-			object[] args = value == null ? new object[0] : new[] { value };
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour mb && !mb.destroyed) Engine.CallMessage(mb, methodName, args);
-		}
 
 		/// <summary>The first active GameObject with that name (a "a/b" path looks under root "a").</summary>
 		public static GameObject Find(string name)
@@ -106,15 +90,6 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.AllObjects())
 				if (go.tag == tag && go.activeInHierarchy) return go;
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var list = new List<GameObject>();
-			foreach (GameObject go in Engine.AllObjects())
-				if (go.tag == tag && go.activeInHierarchy) list.Add(go);
-			return list.ToArray();
 		}
 	}
 }

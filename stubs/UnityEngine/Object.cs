@@ -40,15 +40,6 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			foreach (GameObject go in Engine.AllObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components)
-						if (c is T t) return t;
-			return null;
-		}
-
 		public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object
 		{
@@ -61,14 +52,6 @@ namespace UnityEngine
 			copy.transform.SetParent(parent, false);
 			Engine.AwakeTree(copy);
 			return (T)map[original];
-		}
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			T t = Instantiate(original, null);
-			GameObject go = t as GameObject ?? (t as Component).gameObject;
-			go.transform.position = position;
-			go.transform.rotation = rotation;
-			return t;
 		}
 
 		static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)

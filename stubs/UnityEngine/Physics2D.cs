@@ -25,7 +25,6 @@ namespace UnityEngine
 	{
 		public Collider2D collider { get; internal set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Vector2 point { get; internal set; }
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
@@ -38,7 +37,7 @@ namespace UnityEngine
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components)
 						if (c is Collider2D col && col.enabled && !col.destroyed && col.Contains(origin))
-							return new RaycastHit2D { collider = col, point = origin };
+							return new RaycastHit2D { collider = col };
 			return new RaycastHit2D();
 		}
 	}

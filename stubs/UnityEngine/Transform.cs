@@ -41,14 +41,10 @@ namespace UnityEngine
 			get { return parentValue == null ? euler : new Vector3(Wrap(parentValue.eulerAngles.x + euler.x), Wrap(parentValue.eulerAngles.y + euler.y), Wrap(parentValue.eulerAngles.z + euler.z)); }
 			set { Vector3 p = parentValue == null ? Vector3.zero : parentValue.eulerAngles; localEulerAngles = value - p; }
 		}
-		public Quaternion localRotation { get { return Quaternion.Euler(localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
-		public Quaternion rotation { get { return Quaternion.Euler(eulerAngles); } set { eulerAngles = value.eulerAngles; } }
 		static float Wrap(float a) { a %= 360f; return a < 0 ? a + 360f : a; }
 
 		public void Rotate(float x, float y, float z) { localEulerAngles = euler + new Vector3(x, y, z); }
-		public void Rotate(Vector3 e) { Rotate(e.x, e.y, e.z); }
 		public void Translate(Vector3 v) { position = position + v; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -66,16 +62,6 @@ namespace UnityEngine
 			else Engine.roots.Add(gameObject);
 		}
 
-		public int GetSiblingIndex() { return parentValue == null ? Engine.roots.IndexOf(gameObject) : parentValue.children.IndexOf(this); }
-		public void SetSiblingIndex(int index)
-		{
-			if (parentValue == null) return;
-			parentValue.children.Remove(this);
-			parentValue.children.Insert(System.Math.Min(index, parentValue.children.Count), this);
-		}
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
 		/// <summary>A child by name, or by a path of names "a/b".</summary>
 		public Transform Find(string n)
 		{
@@ -90,6 +76,5 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentValue) if (t == p) return true; return false; }
 	}
 }

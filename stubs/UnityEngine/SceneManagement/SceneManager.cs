@@ -7,7 +7,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
 		/// <summary>The top objects, kept ones included, in hierarchy order.</summary>
 		public GameObject[] GetRootGameObjects() { return Engine.roots.ToArray(); }
 	}
@@ -15,7 +14,7 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
-		static Scene active = new Scene { name = "", buildIndex = -1 };
+		static Scene active = new Scene { name = "" };
 		static string pending;
 
 		/// <summary>Build index = registration order; registering a name again replaces its builder.</summary>
@@ -26,7 +25,6 @@ namespace UnityEngine.SceneManagement
 		}
 
 		public static Scene GetActiveScene() { return active; }
-		public static int sceneCountInBuildSettings { get { return scenes.Count; } }
 
 		public static void LoadScene(int sceneBuildIndex)
 		{
@@ -52,11 +50,11 @@ namespace UnityEngine.SceneManagement
 		{
 			int i = scenes.FindIndex(s => s.name == name);
 			Engine.ClearScene();
-			active = new Scene { name = name, buildIndex = i };
+			active = new Scene { name = name };
 			if (i < 0) { Debug.Log("Scene '" + name + "' is not registered: the scene is empty"); return; }
 			Engine.Build(scenes[i].build);
 		}
 
-		internal static void ResetState() { pending = null; active = new Scene { name = "", buildIndex = -1 }; }
+		internal static void ResetState() { pending = null; active = new Scene { name = "" }; }
 	}
 }
