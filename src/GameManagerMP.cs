@@ -109,6 +109,7 @@ public class GameManagerMP: MonoBehaviour
 	bool isStopGetPlayerInput = false;
 	bool isRecallRooundNow = false;
 	bool isLevelUp = false;
+	int levelUpBonus = 0; // what CustomDataPost paid, shown by CustomDataLoad
 	public GameObject pnAlertCheaterGO;
 	ObscuredBool isReadytoSit = false;
 	int[] slotNo = { 0, 7, 1, 6, 2, 5, 3, 4 };
@@ -2276,7 +2277,7 @@ public class GameManagerMP: MonoBehaviour
 			playerScript.UpdatePlayerLevel(playerSlotId, experience);
 			m_PhotonView.RPC("UpdatePlayerLevel", PhotonTargets.Others, playerSlotId, experience);
 
-			int levelBonus = (LevelManager.GetLevel(playerScript.ownPlayer.experience)) * 10000;
+			int levelBonus = levelUpBonus;
 			playerScript.ShowLevelUpBonus(levelBonus);
 			isLevelUp = false;
 		}
@@ -2330,6 +2331,7 @@ public class GameManagerMP: MonoBehaviour
 				actChips += (profit + (int)levelBonus);
 				user.chips = ObscuredLong.Encrypt(actChips, DataManager.actChipsKey);
 				isLevelUp = true;
+				levelUpBonus = (int)levelBonus;
 			}
 			else
 			{

@@ -195,6 +195,7 @@ public class MultiplayerTests : IDisposable
 		Assert.Contains("custom.Experience=long:100\n", Account);
 		Assert.Equal(10000 + 1000 + 10000, AccountChips); // profit and the level 1 -> 2 bonus
 		Assert.True(Active("PnLevelupBonus"));
+		Assert.Contains("LevelupBonus: 10,000\n", Show()); // the bonus paid
 		Assert.Contains("PS1Level: Lv.2\n", Show());
 		Assert.Contains(CombuManager.localUser.id + "=1", File.ReadAllText(Path.Combine(dir, "combu", "scores", "1.txt")));
 	}
