@@ -7,28 +7,12 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>The single-player table's jobs (SP1–SP9) as a player runs them, and the rules they rest on.</summary>
-public class HiloTests : IDisposable
+public class HiloTests : TestWorld
 {
-	readonly string dir = Path.Combine(Path.GetTempPath(), "hilo-tests-" + Guid.NewGuid().ToString("N"));
-
-	public HiloTests()
-	{
-		Environment.SetEnvironmentVariable("COMBU_DATA", Path.Combine(dir, "combu"));
-		HostCommands.RealTime = false;
-		Scenes.RegisterAll();
-	}
-
-	public void Dispose()
-	{
-		Engine.Reset();
-		if (Directory.Exists(dir)) Directory.Delete(dir, true);
-	}
-
 	/// <summary>A fresh start of the Hilo scene with these saved settings; every die shows 1.</summary>
 	GameManager Open(int coin = 10000, int level = 1, int manual = 0)
 	{
 		Engine.Reset();
-		Directory.CreateDirectory(dir);
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(dir, "prefs-" + Guid.NewGuid().ToString("N")));
 		PlayerPrefs.SetInt("PlayerCoin", coin);
 		PlayerPrefs.SetInt("ChipLevel", level);
@@ -38,7 +22,6 @@ public class HiloTests : IDisposable
 		return Engine.Find("GameManager").GetComponent<GameManager>();
 	}
 
-	static string Run(params string[] lines) { return string.Concat(lines.Select(HostCommands.Execute)); }
 
 	/// <summary>A click inside the board field with this id.</summary>
 	static string Tap(int id)

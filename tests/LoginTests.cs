@@ -8,25 +8,13 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>The Login scene's jobs (L1–L5) as a player runs them, and the login's own rules.</summary>
-public class LoginTests : IDisposable
+public class LoginTests : TestWorld
 {
-	readonly string dir = Path.Combine(Path.GetTempPath(), "login-tests-" + Guid.NewGuid().ToString("N"));
-
 	public LoginTests()
 	{
-		Environment.SetEnvironmentVariable("COMBU_DATA", Path.Combine(dir, "combu"));
 		Environment.SetEnvironmentVariable("DEVICE_ID", "test-device-0001");
 		Environment.SetEnvironmentVariable("PHOTON_SERVER", "127.0.0.1:1");
 		Environment.SetEnvironmentVariable("FB_USER_ID", null);
-		HostCommands.RealTime = false;
-		Scenes.RegisterAll();
-	}
-
-	public void Dispose()
-	{
-		Engine.Reset();
-		PhotonNetwork.ResetForTests();
-		if (Directory.Exists(dir)) Directory.Delete(dir, true);
 	}
 
 	/// <summary>A new start of the game on this device: fresh engine and Photon, the Login scene after `prepare`.</summary>
@@ -40,8 +28,6 @@ public class LoginTests : IDisposable
 		Run("wait 0.1");
 	}
 
-	static string Run(params string[] lines) { return string.Concat(lines.Select(HostCommands.Execute)); }
-	static bool Active(string name) { return Engine.Find(name) != null; }
 	string[] Accounts { get { return Directory.GetFiles(Path.Combine(dir, "combu", "users")); } }
 
 	[Fact]

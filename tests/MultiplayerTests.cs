@@ -13,9 +13,8 @@ using Xunit;
 /// joined from the lobby into HiloMP; player B is the test's own RelayClient, speaking the game's RPCs
 /// and properties. The round clock is moved with the relay's AdvanceClock.
 /// </summary>
-public class MultiplayerTests : IDisposable
+public class MultiplayerTests : TestWorld
 {
-	readonly string dir = Path.Combine(Path.GetTempPath(), "mp-tests-" + Guid.NewGuid().ToString("N"));
 	readonly PhotonRelay relay = new PhotonRelay();
 	RelayClient b;
 	int roundTime = DataManager.gameTimeNormal;
@@ -26,25 +25,16 @@ public class MultiplayerTests : IDisposable
 		PhotonNetwork.ResetForTests();
 		relay.Start(0);
 		Environment.SetEnvironmentVariable("PHOTON_SERVER", "127.0.0.1:" + relay.Port);
-		Environment.SetEnvironmentVariable("COMBU_DATA", Path.Combine(dir, "combu"));
-		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(dir, "prefs.txt"));
 		Environment.SetEnvironmentVariable("DEVICE_ID", "device-A-000001");
-		HostCommands.RealTime = false;
-		Scenes.RegisterAll();
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
-		Engine.Reset();
-		PhotonNetwork.ResetForTests();
+		base.Dispose();
 		b?.Disconnect();
 		relay.Stop();
-		if (Directory.Exists(dir)) Directory.Delete(dir, true);
 	}
 
-	static string Run(params string[] lines) { return string.Concat(lines.Select(HostCommands.Execute)); }
-	static string Show() { return Run("show"); }
-	static bool Active(string name) { return Engine.Find(name) != null; }
 
 	/// <summary>Lets the relay's answers in: A's sent messages come back and run in the next frame.</summary>
 	void Settle()

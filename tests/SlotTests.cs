@@ -9,23 +9,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>The Slot scene's jobs (S1–S3) as a player runs them, and the rules they rest on.</summary>
-public class SlotTests : IDisposable
+public class SlotTests : TestWorld
 {
-	readonly string dir = Path.Combine(Path.GetTempPath(), "slot-tests-" + Guid.NewGuid().ToString("N"));
-
-	public SlotTests()
-	{
-		Directory.CreateDirectory(dir);
-		HostCommands.RealTime = false;
-		Scenes.RegisterAll();
-	}
-
-	public void Dispose()
-	{
-		Engine.Reset();
-		Directory.Delete(dir, true);
-	}
-
 	/// <summary>A new start of the game: fresh engine, the Slot scene (PlayerPrefs kept in this test's file).</summary>
 	void Open()
 	{
@@ -35,8 +20,6 @@ public class SlotTests : IDisposable
 		Run("wait 0.1");
 	}
 
-	static string Run(params string[] lines) { return string.Concat(lines.Select(HostCommands.Execute)); }
-	static string Show() { return Run("show"); }
 
 	/// <summary>The game's own call of a SlotGuiController method (internal ones too, with callbacks).</summary>
 	static void Gui(string method, params object[] args)
