@@ -110,10 +110,10 @@ public class PlayerManagerMP : MonoBehaviour
 
 	public void AnotherRiseByPid(long pid)
 	{
-		int index = FindPlayerSlotIndexByPId(pid);
-		if (index >= 0)
+		PlayerSlot slot = FindPlayerSlotByPId(pid);
+		if (slot != null)
 		{
-			ClearSlot(players[index]);
+			ClearSlot(slot);
 		}
 	}
 
@@ -168,13 +168,14 @@ public class PlayerManagerMP : MonoBehaviour
 	/// </summary>
 	public void ViewInfo(int sid)
 	{
-		if (players[sid - 1].player == null)
+		PlayerSlot slot = players[sid - 1];
+		if (slot.player == null)
 		{
 			return;
 		}
-		PlayerMP p = GameManagerMP.GetPlayerData(players[sid - 1].player.id) ?? players[sid - 1].player;
+		PlayerMP p = GameManagerMP.GetPlayerData(slot.player.id) ?? slot.player;
 		txtInfoName.text = p.name;
-		txtInfoChips.text = players[sid - 1].txtPChips.text;
+		txtInfoChips.text = slot.txtPChips.text;
 		txtInfoLevel.text = "Lv." + LevelManager.GetLevel(p.experience);
 		txtInfoPlayCount.text = p.playCount.ToString("N0");
 		txtInfoWinCount.text = p.winCount.ToString("N0");

@@ -162,7 +162,8 @@ public static class HiloMPScene
 		isv.itemPrefab.AddComponent<Text>();
 
 		// Challenge rooms: the waiting room, the round count and the result.
-		gm.txtChallengeRound = SceneKit.Off(SceneKit.Text("ChallengeRound", ui).gameObject).GetComponent<Text>();
+		gm.txtChallengeRound = SceneKit.Text("ChallengeRound", ui);
+		SceneKit.Off(gm.txtChallengeRound.gameObject);
 		gm.pnWaitingRoom = SceneKit.Off(SceneKit.Obj("PnWaitingRoom", ui));
 		gm.txtWRTitle = SceneKit.Text("WaitingRoomTitle", gm.pnWaitingRoom);
 		gm.txtWRDetail = SceneKit.Text("WaitingRoomDetail", gm.pnWaitingRoom);

@@ -14,16 +14,21 @@ namespace Mirelix
 
 		public PopUpsController ShowPopUp(PopUpsController popUpPrefab)
 		{
-			PopUpsController popUp = Instantiate(popUpPrefab, transform);
-			popUp.gameObject.SetActive(true);
-			return popUp;
+			return Open(popUpPrefab);
+		}
+
+		// An active copy of the prefab under this object.
+		T Open<T>(T prefab) where T : Component
+		{
+			T copy = Instantiate(prefab, transform);
+			copy.gameObject.SetActive(true);
+			return copy;
 		}
 
 		// Timed message: closes itself after showTime, then runs completeCallBack.
 		public WarningMessController ShowMessage(WarningMessController messPrefab, string caption, string message, float showTime, Action completeCallBack)
 		{
-			WarningMessController mess = Instantiate(messPrefab, transform);
-			mess.gameObject.SetActive(true);
+			WarningMessController mess = Open(messPrefab);
 			mess.ShowMessage(caption, message, showTime, completeCallBack);
 			return mess;
 		}
@@ -31,8 +36,7 @@ namespace Mirelix
 		// Message that waits for its yes, cancel or no button and runs that button's callback.
 		public WarningMessController ShowMessageWithYesNoCloseButton(WarningMessController messPrefab, string caption, string message, Action yesCallBack, Action cancelCallBack, Action noCallBack)
 		{
-			WarningMessController mess = Instantiate(messPrefab, transform);
-			mess.gameObject.SetActive(true);
+			WarningMessController mess = Open(messPrefab);
 			mess.ShowMessage(caption, message, yesCallBack, cancelCallBack, noCallBack);
 			return mess;
 		}

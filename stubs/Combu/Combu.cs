@@ -145,7 +145,7 @@ namespace Combu
 			if (ok && (!board.ContainsKey(uid) || board[uid] < score))
 			{
 				board[uid] = score;
-				CombuStore.WriteLines(Path.Combine(CombuStore.Dir("scores"), leaderboardId + ".txt"), board.Select(p => p.Key + "=" + p.Value));
+				CombuStore.WriteLines(CombuStore.ScoresPath(leaderboardId), board.Select(p => p.Key + "=" + p.Value));
 			}
 			Engine.Post(() => callback?.Invoke(ok));
 		}
@@ -177,6 +177,7 @@ namespace Combu
 		}
 
 		static string PathOf(string id) { return Path.Combine(Dir("users"), id + ".txt"); }
+		public static string ScoresPath(string board) { return Path.Combine(Dir("scores"), board + ".txt"); }
 
 		public static CombuStore Load(string id)
 		{
@@ -248,7 +249,7 @@ namespace Combu
 
 		public static Dictionary<string, long> ReadScores(string board)
 		{
-			string path = Path.Combine(Dir("scores"), board + ".txt");
+			string path = ScoresPath(board);
 			return !File.Exists(path) ? new Dictionary<string, long>() : File.ReadAllLines(path).Select(l => l.Split('='))
 				.Where(a => a.Length == 2).ToDictionary(a => a[0], a => long.Parse(a[1]));
 		}

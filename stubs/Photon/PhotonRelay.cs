@@ -63,7 +63,8 @@ public class PhotonRelay
 		lock (gate)
 		{
 			advanced += seconds;
-			foreach (Conn c in conns) Send(c, "clock", Time);
+			double now = Time;
+			foreach (Conn c in conns) Send(c, "clock", now);
 		}
 	}
 
@@ -133,13 +134,13 @@ public class PhotonRelay
 			case "leave": Leave(c); Send(c, "left"); break;
 			case "roomProps":
 				if (room == null) break;
-				Merge(room.props, (Hashtable)m[1]);
+				RelayClient.Merge(room.props, (Hashtable)m[1]);
 				SendRoom(room, null, "roomProps", m[1]);
 				break;
 			case "playerProps":   // actor, changes
 				Conn target = room?.players.FirstOrDefault(p => p.actor == (int)m[1]);
 				if (target == null) break;
-				Merge(target.props, (Hashtable)m[2]);
+				RelayClient.Merge(target.props, (Hashtable)m[2]);
 				SendRoom(room, c, "playerProps", m[1], m[2]);   // the setter has merged it already
 				break;
 			case "roomFlags":
@@ -199,15 +200,6 @@ public class PhotonRelay
 	}
 
 	static object[] PlayerData(Conn c) { return new object[] { c.actor, c.nick, c.props }; }
-
-	static void Merge(Hashtable target, Hashtable changes)
-	{
-		foreach (var kv in changes)
-		{
-			if (kv.Value == null) target.Remove(kv.Key);
-			else target[kv.Key] = kv.Value;
-		}
-	}
 
 	void SendRoom(RelayRoom room, Conn except, params object[] message)
 	{

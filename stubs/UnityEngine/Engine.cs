@@ -223,9 +223,8 @@ namespace UnityEngine
 				foreach (InvokeEntry i in invokes)
 					if (i.due <= Time.time && (next == null || i.due < next.due)) next = i;
 				if (next == null) return;
-				if (next.target.destroyed) { invokes.Remove(next); continue; }
 				invokes.Remove(next);
-				CallMessage(next.target, next.method);
+				if (!next.target.destroyed) CallMessage(next.target, next.method);
 			}
 		}
 

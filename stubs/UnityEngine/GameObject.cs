@@ -73,7 +73,7 @@ namespace UnityEngine
 			{
 				string[] parts = name.TrimStart('/').Split('/', 2);
 				foreach (GameObject r in Engine.roots)
-					if (r.name == parts[0] && r.activeInHierarchy && !r.destroyed)
+					if (r.name == parts[0] && r.activeInHierarchy)
 					{
 						Transform t = r.transform.Find(parts[1]);
 						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;

@@ -42,7 +42,7 @@ namespace UnityEngine
 			return sb.ToString();
 		}
 
-		static void Set(string key, char kind, string value) { Values[key] = (kind, value); Save(); }
+		static void Set(string key, char kind, string value) { Values[key] = (kind, value); Write(); }
 		static string Get(string key, char kind)
 		{
 			return Values.TryGetValue(key, out var v) && v.kind == kind ? v.value : null;
@@ -56,8 +56,10 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue) { return Get(key, 's') ?? defaultValue; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
-		/// <summary>Every change is written at once, so Save only writes again.</summary>
-		public static void Save()
+		/// <summary>Every change is written at once, so Save has nothing left to write.</summary>
+		public static void Save() { }
+
+		static void Write()
 		{
 			var lines = new List<string>();
 			foreach (var kv in Values) lines.Add(kv.Value.kind + "\t" + Escape(kv.Key) + "\t" + Escape(kv.Value.value));

@@ -38,7 +38,12 @@ namespace UnityEngine
 		public Vector3 localEulerAngles { get { return euler; } set { euler = new Vector3(Wrap(value.x), Wrap(value.y), Wrap(value.z)); } }
 		public Vector3 eulerAngles
 		{
-			get { return parentValue == null ? euler : new Vector3(Wrap(parentValue.eulerAngles.x + euler.x), Wrap(parentValue.eulerAngles.y + euler.y), Wrap(parentValue.eulerAngles.z + euler.z)); }
+			get
+			{
+				if (parentValue == null) return euler;
+				Vector3 p = parentValue.eulerAngles;
+				return new Vector3(Wrap(p.x + euler.x), Wrap(p.y + euler.y), Wrap(p.z + euler.z));
+			}
 			set { Vector3 p = parentValue == null ? Vector3.zero : parentValue.eulerAngles; localEulerAngles = value - p; }
 		}
 		static float Wrap(float a) { a %= 360f; return a < 0 ? a + 360f : a; }
