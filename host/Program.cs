@@ -18,6 +18,7 @@ public static class Program
 		}
 		Scenes.RegisterAll();
 		SceneManager.LoadScene(args[0]);
+		HostCommands.Frame(); // as in Unity, input comes after the first frame (Start has run)
 
 		// stdin is read on its own thread so frames keep running while no command comes
 		var lines = new BlockingCollection<string>();

@@ -7,7 +7,7 @@ public static class Scenes
 {
 	public static void RegisterAll()
 	{
-		SceneManager.Register("Login", LoginScene.Build);
+		SceneManager.Register("MainScene", LoginScene.Build);
 		SceneManager.Register("lobbyScene", LobbyScene.Build);
 		SceneManager.Register("Hilo", HiloScene.Build);
 		SceneManager.Register("HiloMP", HiloMPScene.Build);

@@ -3272,17 +3272,15 @@ public class GameManagerMP: MonoBehaviour
 
 		if (isSelect == true && cPay.isSelect == false)
 		{
+			shrugedOrCatchedChips = (ObscuredInt)shrugedOrCatchedChips + CalculateReserveChip(cPay.channelId, cPay.amount, cPay.xMultiply);
 			m_PhotonView.RPC("UpdatePayListStatusMP", PhotonTargets.All, cpayid, isNewCPayId, localPid, isSelect,
 			cPay.playerId, cPay.channelId, (int)cPay.amount, cPay.playerIdOrigin, cPay.channelIdOrigin);
 		}
 		else if (isSelect == false && cPay.isSelect == true)
 		{
+			shrugedOrCatchedChips = (ObscuredInt)shrugedOrCatchedChips - CalculateReserveChip(cPay.channelId, cPay.amount, cPay.xMultiply);
 			m_PhotonView.RPC("UpdatePayListStatusMP", PhotonTargets.All, cpayid, isNewCPayId, localPid, isSelect,
 			cPay.playerId, cPay.channelId, (int)cPay.amount, cPay.playerIdOrigin, cPay.channelIdOrigin);
-		}
-		if (isSelect != cPay.isSelect)
-		{
-			shrugedOrCatchedChips = (ObscuredInt)shrugedOrCatchedChips + (isSelect ? 1 : -1) * CalculateReserveChip(cPay.channelId, cPay.amount, cPay.xMultiply);
 		}
 	}
 

@@ -167,8 +167,10 @@ public class HiloTests : TestWorld
 		Assert.Contains("GameOverText: Game Over", s);
 		Assert.DoesNotContain("RepeatButtonText", s);
 		Assert.Equal(10000, PlayerPrefs.GetInt("PlayerCoin"));
-		Run("wait 3.2");
-		Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
+		s = Run("wait 3.2", "show");
+		Assert.Contains("scene MainScene", s);
+		Assert.Contains("BtnGuestLoginText: Play as Guest", s);
+		Assert.Contains("BtnFacebookLoginText: Login with Facebook", s);
 	}
 
 	[Fact]

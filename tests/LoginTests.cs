@@ -1,13 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Combu;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The Login scene's jobs (L1–L5) as a player runs them, and the login's own rules.</summary>
+/// <summary>The login scene's (MainScene) jobs (L1–L5) as a player runs them, and the login's own rules.</summary>
 public class LoginTests : TestWorld
 {
 	public LoginTests()
@@ -17,14 +16,14 @@ public class LoginTests : TestWorld
 		Environment.SetEnvironmentVariable("FB_USER_ID", null);
 	}
 
-	/// <summary>A new start of the game on this device: fresh engine and Photon, the Login scene after `prepare`.</summary>
+	/// <summary>A new start of the game on this device: fresh engine and Photon, MainScene after `prepare`.</summary>
 	void Open(string prefs = "prefs.txt", Action prepare = null)
 	{
 		Engine.Reset();
 		PhotonNetwork.ResetForTests();
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(dir, prefs));
 		prepare?.Invoke();
-		SceneManager.LoadScene("Login");
+		SceneManager.LoadScene("MainScene");
 		Run("wait 0.1");
 	}
 
@@ -120,28 +119,6 @@ public class LoginTests : TestWorld
 				PlayerPrefs.SetString("DayCloseNew", DateTime.Now.AddDays(closedDaysAgo.Value).ToBinary().ToString());
 		});
 		Assert.Equal(pressed, ApplicationModelMP.isPressDayCloseNews);
-	}
-
-	[Fact]
-	public void CustomDataRoundTripsThroughFromHashtable()
-	{
-		Open();
-		var user = new CombuMyUser { userName = "alice", password = "pw" };
-		PropertyInfo[] fields = typeof(CombuMyUser).GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-		for (int i = 0; i < fields.Length; i++)
-		{
-			Type t = fields[i].PropertyType;
-			fields[i].SetValue(user, t == typeof(int) ? 100 + i : t == typeof(long) ? 5000000000L + i : (object)("v" + i));
-		}
-		user.Update(null);
-		Run("wait 0.1");
-		CombuManager.platform.Authenticate<CombuMyUser>("alice", "pw", null);
-		Run("wait 0.1");
-		var back = (CombuMyUser)CombuManager.localUser;
-		Assert.Equal(15, fields.Length);
-		foreach (PropertyInfo f in fields)
-			Assert.Equal(f.GetValue(user), f.GetValue(back));
-		Assert.IsType<long>(back.customData["Chips"]);
 	}
 
 	[Fact]

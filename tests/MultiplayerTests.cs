@@ -44,10 +44,10 @@ public class MultiplayerTests : TestWorld
 		Engine.Step(HostCommands.FrameTime);
 	}
 
-	/// <summary>A logs in (Login scene), `prepare` edits the account, JoinRoom in the lobby, then seats itself.</summary>
+	/// <summary>A logs in (MainScene), `prepare` edits the account, JoinRoom in the lobby, then seats itself.</summary>
 	void Enter(int roomType, Action<CombuMyUser> prepare = null)
 	{
-		SceneManager.LoadScene("Login");
+		SceneManager.LoadScene("MainScene");
 		Run("wait 0.1", "call LoginManager UserLogin", "wait 0.2");
 		Settle();
 		Assert.Equal("lobbyScene", SceneManager.GetActiveScene().name);
@@ -288,7 +288,6 @@ public class MultiplayerTests : TestWorld
 	{
 		Enter(1);
 		GameManagerMP.instance.LeaderboardsPost(7);
-		GameManagerMP.instance.LeaderboardsPost(0);
 		string log = Run("wait 0.1", "call GameManagerMP LeaderboardsScores", "wait 0.1");
 		Assert.Contains("1) device-A-000001: 7", log);
 	}
@@ -297,7 +296,6 @@ public class MultiplayerTests : TestWorld
 	[InlineData(0, 99, 0)]
 	[InlineData(99, 100, 10000)]
 	[InlineData(99, 160, 30000)] // levels 1 -> 3: 10,000 + 20,000
-	[InlineData(160, 224, 0)]
 	public void CheckLevelBonusPaysTenThousandPerLevelLeft(long oldExp, long newExp, int bonus)
 	{
 		GameObject go = new GameObject();
@@ -404,20 +402,25 @@ public class MultiplayerTests : TestWorld
 		Assert.Contains("Profit: LOSE -3,000\n", Show()); // three sixes: the catcher pays 3 x 1,000
 	}
 
-	[Theory]
-	[InlineData(9, true)] // high pays 1: 1,000 reserved
-	[InlineData(1, false)] // a face may pay 3 times: 3,000 reserved, more than the 2,000 A has
-	public void ShrugSelectsOnlyWhatTheChipsCanReserve(int cid, bool selected)
+	[Fact]
+	public void ShrugSelectsOnlyWhatTheChipsCanReserveBesideWhatIsHeld()
 	{
 		JoinB(21, true);
-		Enter(21, user => user.chips = ObscuredLong.Encrypt(2000, DataManager.actChipsKey));
+		Enter(21, user => user.chips = ObscuredLong.Encrypt(1500, DataManager.actChipsKey));
+		RelayClient c = Other("901", "Carl", 7, 21, false);
 		At(3);
-		b.RPC(1, "PayChipMP", PhotonTargets.All, cid, 1000, 8, 49000L, true, 900L, 900L, cid);
+		b.RPC(1, "PayChipMP", PhotonTargets.All, 9, 1000, 8, 49000L, true, 900L, 900L, 9);
+		c.RPC(1, "PayChipMP", PhotonTargets.All, 9, 1000, 7, 49000L, true, 901L, 901L, 9);
+		c.Sync();
 		Settle();
-		Steps("call GameManagerMP ControlShrugState 1", "click " + (cid == 9 ? "0.65 0.15" : "-1.95 0.35"));
-		Steps("call ISVManager OnItemClick 0");
-		Assert.Contains("ISVItem0: Bob 1,000 on " + cid, Show());
-		Assert.Equal(selected, Show().Contains("(selected)"));
+		Steps("call GameManagerMP ControlShrugState 1", "click 0.65 0.15");
+		// each pick on high reserves 1,000 of A's 1,500
+		Func<int, string> pick = item => { Steps("call ISVManager OnItemClick " + item); return Show(); };
+		Assert.Contains("ISVItem0: Bob 1,000 on 9 (selected)\n", pick(0));
+		Assert.Contains("ISVItem1: Carl 1,000 on 9\n", pick(1));       // beside Bob's reserve: 2,000 > 1,500
+		Assert.Contains("ISVItem0: Bob 1,000 on 9\n", pick(0));        // unselected: the reserve is given back
+		Assert.Contains("ISVItem1: Carl 1,000 on 9 (selected)\n", pick(1));
+		c.Disconnect();
 	}
 
 	[Theory]

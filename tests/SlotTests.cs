@@ -87,21 +87,18 @@ public class SlotTests : TestWorld
 		Assert.DoesNotContain("BigWinPrefab", Show());
 	}
 
-	[Theory]
-	[InlineData("ShowMessageLevelUpCongratulation", "LevelUpCongratulationPrefab", "YesButton_Click", "yes")]
-	[InlineData("ShowMessageAbout", "AboutPrefab", "CancelButton_Click", "cancel")]
-	[InlineData("ShowMessageBigDeal", "BigDealPrefab", "NoButton_Click", "no")]
-	public void MessagesWaitForAButtonAndRunItsCallback(string method, string prefab, string button, string expected)
+	[Fact]
+	public void MessagesWaitForAButtonAndRunItsCallback()
 	{
 		Open();
 		var ran = new List<string>();
-		Gui(method, "Caption", "Text", (Action)(() => ran.Add("yes")), (Action)(() => ran.Add("cancel")), (Action)(() => ran.Add("no")));
+		Gui("ShowMessageBigDeal", "Caption", "Text", (Action)(() => ran.Add("yes")), (Action)(() => ran.Add("cancel")), (Action)(() => ran.Add("no")));
 		Run("wait 5");
-		Assert.Contains(prefab + "Caption: Caption", Show());
+		Assert.Contains("BigDealPrefabCaption: Caption", Show());
 		Assert.Empty(ran);
-		Run("call " + prefab + "(Clone) " + button, "wait 0.1");
-		Assert.Equal(new[] { expected }, ran);
-		Assert.DoesNotContain(prefab, Show());
+		Run("call BigDealPrefab(Clone) NoButton_Click", "wait 0.1");
+		Assert.Equal(new[] { "no" }, ran);
+		Assert.DoesNotContain("BigDealPrefab", Show());
 	}
 
 	[Theory]

@@ -2,7 +2,7 @@ using Combu;
 using UnityEngine;
 
 /// <summary>
-/// Builds the Login scene: the objects and inspector values its scripts read.
+/// Builds the login scene, MainScene: the objects and inspector values its scripts read.
 /// </summary>
 public static class LoginScene
 {

@@ -1,10 +1,10 @@
 namespace Mirelix
 {
-	public enum JackPotType { None, Mini, Maxi, Mega }
+    public enum JackPotType { None, Mini, Maxi, Mega }
 
-	// Where MoveAnim moves a window to.
-	public enum Position { AsIs }
+    // Where MoveAnim moves a window to.
+    public enum Position { AsIs }
 
-	// How ScaleAnim scales a window.
-	public enum ScaleType { CenterXY }
+    // How ScaleAnim scales a window.
+    public enum ScaleType { CenterXY }
 }

@@ -3,11 +3,11 @@ using UnityEngine.UI;
 
 namespace Mirelix
 {
-	/// <summary>
-	/// The level-XP popup's text, filled by SlotGuiController.ShowLevelXP.
-	/// </summary>
-	public class LevelXPController : MonoBehaviour
-	{
-		public Text XPValue;
-	}
+    /// <summary>
+    /// The level-XP popup's text, filled by SlotGuiController.ShowLevelXP.
+    /// </summary>
+    public class LevelXPController : MonoBehaviour
+    {
+        public Text XPValue;
+    }
 }

@@ -1,11 +1,11 @@
 // Stand-in for PUN classic's PhotonNetwork: the game's one connection (a RelayClient) to the PhotonRelay at PHOTON_SERVER
 // (host:port, default 127.0.0.1:5055). Everything the relay sends is applied on the main thread through Engine.Post, then
 // the PUN callback goes to every MonoBehaviour through Engine.Broadcast (OnConnectedToMaster, OnFailedToConnectToPhoton,
-// OnDisconnectedFromPhoton, OnCreatedRoom, OnJoinedRoom, OnPhotonRandomJoinFailed, OnPhotonCreateRoomFailed, OnLeftRoom
+// OnDisconnectedFromPhoton, OnCreatedRoom, OnJoinedRoom, OnPhotonRandomJoinFailed, OnLeftRoom
 // without arguments; OnPhotonPlayerConnected, OnPhotonPlayerDisconnected, OnMasterClientSwitched with the PhotonPlayer;
-// OnPhotonCustomRoomPropertiesChanged with the changed Hashtable, to the setter too; OnPhotonPlayerPropertiesChanged with
-// object[]{player, changes}, to the others). Properties set here are merged locally at once, as PUN does.
-// RPCs with target All go through the relay to the sender too, so every client runs them in the relay's one order.
+// OnPhotonCustomRoomPropertiesChanged with the changed Hashtable, to the setter too). Properties set here are merged
+// locally at once, as PUN does.
+// An RPC with target All runs on the sender at once, inside PhotonView.RPC, and goes through the relay to the others, as in PUN.
 // An RPC for a viewID that no live PhotonView has yet waits until one is loaded (dropped when leaving the room).
 // After LeaveRoom the client stays connected without a new OnConnectedToMaster.
 // PhotonNetwork.time is the relay's clock: real time plus what PhotonRelay.AdvanceClock added (frames stepped do not move it).
@@ -128,7 +128,13 @@ public static class PhotonNetwork
 			Debug.LogError("PhotonView.RPC \"" + methodName + "\" not sent: not in a room.");
 			return;
 		}
-		client.RPC(view.viewID, methodName, target, parameters);
+		if (target != PhotonTargets.All)
+		{
+			client.RPC(view.viewID, methodName, target, parameters);
+			return;
+		}
+		client.RPC(view.viewID, methodName, PhotonTargets.Others, parameters);
+		view.Execute(methodName, parameters);
 	}
 
 	internal static void DeliverRpcs()

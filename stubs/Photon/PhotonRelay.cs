@@ -126,7 +126,6 @@ public class PhotonRelay
 				break;
 			case "create":   // nick, props, name, roomProps, max, open, visible
 				string name = (string)m[3] ?? "room" + ++roomCount;
-				if (rooms.Any(r => r.name == name)) { Send(c, "createFailed"); break; }
 				room = new RelayRoom { name = name, props = (Hashtable)m[4], maxPlayers = (int)m[5], open = (bool)m[6], visible = (bool)m[7] };
 				rooms.Add(room);
 				Join(c, room, (string)m[1], (Hashtable)m[2], true);
@@ -157,11 +156,8 @@ public class PhotonRelay
 			case "rpc":   // viewId, method, target, args
 				if (room == null) break;
 				var rpc = new object[] { "rpc", c.actor, m[1], m[2], m[4] };
-				var t = (PhotonTargets)(int)m[3];
-				if (t == PhotonTargets.MasterClient) Send(room.players.First(p => p.actor == room.master), rpc);
-				else SendRoom(room, t == PhotonTargets.Others || t == PhotonTargets.OthersBuffered ? c : null, rpc);
-				if (t == PhotonTargets.AllBuffered || t == PhotonTargets.OthersBuffered || t == PhotonTargets.AllBufferedViaServer)
-					room.buffer.Add(new KeyValuePair<int, object[]>(c.actor, rpc));
+				SendRoom(room, c, rpc);   // the sender ran an All itself
+				if ((PhotonTargets)(int)m[3] == PhotonTargets.OthersBuffered) room.buffer.Add(new KeyValuePair<int, object[]>(c.actor, rpc));
 				break;
 		}
 	}
@@ -176,7 +172,7 @@ public class PhotonRelay
 		if (room.master == 0) room.master = c.actor;
 		SendRoom(room, null, "playerJoined", PlayerData(c));
 		room.players.Add(c);
-		Send(c, "joined", created, room.name, room.props, room.maxPlayers, room.open, room.visible, c.actor, room.master,
+		Send(c, "joined", created, room.props, room.open, room.visible, c.actor, room.master,
 			room.players.Select(p => (object)PlayerData(p)).ToArray());
 		foreach (var b in room.buffer) Send(c, b.Value);
 		Log?.Invoke(string.Format("actor {0} '{1}' joined {2} ({3} in)", c.actor, nick, room.name, room.players.Count));

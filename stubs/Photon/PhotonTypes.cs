@@ -33,19 +33,14 @@ public class Room
 {
 	readonly RelayClient client;
 	bool isOpen, isVisible;
-	public string Name { get; private set; }
 	public Hashtable CustomProperties { get; private set; }
-	public int MaxPlayers { get; private set; }
-	public int PlayerCount { get { return client.Players.Length; } }
 	public bool IsOpen { get { return isOpen; } set { isOpen = value; client.SetRoomFlags(isOpen, isVisible); } }
 	public bool IsVisible { get { return isVisible; } set { isVisible = value; client.SetRoomFlags(isOpen, isVisible); } }
 
-	internal Room(RelayClient client, string name, Hashtable props, int maxPlayers, bool open, bool visible)
+	internal Room(RelayClient client, Hashtable props, bool open, bool visible)
 	{
 		this.client = client;
-		Name = name;
 		CustomProperties = props;
-		MaxPlayers = maxPlayers;
 		isOpen = open;
 		isVisible = visible;
 	}
@@ -59,8 +54,6 @@ public class Room
 		RelayClient.Merge(CustomProperties, propertiesToSet);
 		client.SetRoomProperties(propertiesToSet);
 	}
-
-	public override string ToString() { return string.Format("Room: '{0}' {1}/{2} open: {3} visible: {4}", Name, PlayerCount, MaxPlayers, isOpen, isVisible); }
 }
 
 public class RoomOptions
@@ -85,7 +78,7 @@ public class AuthenticationValues
 [AttributeUsage(AttributeTargets.Method)]
 public class PunRPC : Attribute { }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllBufferedViaServer }
+public enum PhotonTargets { All, Others, OthersBuffered }
 
 public class PhotonStream { }
 

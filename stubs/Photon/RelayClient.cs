@@ -187,17 +187,16 @@ public class RelayClient
 		PhotonPlayer p;
 		switch (op)
 		{
-			case "joined":   // created, name, props, max, open, visible, myActor, master, players
-				LocalPlayer.ID = (int)m[7];
+			case "joined":   // created, props, open, visible, myActor, master, players
+				LocalPlayer.ID = (int)m[5];
 				players.Clear();
-				foreach (object[] pl in (object[])m[9]) Player(pl);
-				MasterActor = (int)m[8];
-				Room = new Room(this, (string)m[2], (Hashtable)m[3], (int)m[4], (bool)m[5], (bool)m[6]);
+				foreach (object[] pl in (object[])m[7]) Player(pl);
+				MasterActor = (int)m[6];
+				Room = new Room(this, (Hashtable)m[2], (bool)m[3], (bool)m[4]);
 				if ((bool)m[1]) Raise("OnCreatedRoom");
 				Raise("OnJoinedRoom");
 				break;
 			case "joinRandomFailed": Raise("OnPhotonRandomJoinFailed"); break;
-			case "createFailed": Raise("OnPhotonCreateRoomFailed"); break;
 			case "left":
 				leaving = false;
 				Room = null;
@@ -220,7 +219,6 @@ public class RelayClient
 			case "playerProps":   // actor, changes
 				if (!players.TryGetValue((int)m[1], out p)) break;
 				Merge(p.CustomProperties, (Hashtable)m[2]);
-				Raise("OnPhotonPlayerPropertiesChanged", (object)new object[] { p, m[2] });
 				break;
 			case "roomFlags": Room.SetFlags((bool)m[1], (bool)m[2]); break;
 			case "rpc":   // sender, viewId, method, args

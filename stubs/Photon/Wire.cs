@@ -1,5 +1,5 @@
 // Stand-in for Photon's wire protocol: a small typed binary encoding, so each value keeps its exact .NET type
-// (null, int, long, bool, string, double, float, byte, short, Hashtable, object[] and arrays of those primitives).
+// (null, int, long, bool, string, double, Hashtable and object[]).
 using System;
 using System.IO;
 using ExitGames.Client.Photon;
@@ -8,9 +8,6 @@ namespace Photon
 {
 	internal static class Wire
 	{
-		static readonly Type[] types = { null, typeof(int), typeof(long), typeof(bool), typeof(string), typeof(double),
-			typeof(float), typeof(byte), typeof(short) };
-
 		public static byte[] Encode(params object[] message)
 		{
 			var ms = new MemoryStream();
@@ -28,19 +25,12 @@ namespace Photon
 				case bool x: w.Write((byte)3); w.Write(x); return;
 				case string x: w.Write((byte)4); w.Write(x); return;
 				case double x: w.Write((byte)5); w.Write(x); return;
-				case float x: w.Write((byte)6); w.Write(x); return;
-				case byte x: w.Write((byte)7); w.Write(x); return;
-				case short x: w.Write((byte)8); w.Write(x); return;
 				case Hashtable h:
 					w.Write((byte)9); w.Write(h.Count);
 					foreach (var kv in h) { Write(w, kv.Key); Write(w, kv.Value); }
 					return;
 				case object[] a:
 					w.Write((byte)10); w.Write(a.Length);
-					foreach (object o in a) Write(w, o);
-					return;
-				case Array a when Array.IndexOf(types, a.GetType().GetElementType()) > 0:
-					w.Write((byte)11); w.Write((byte)Array.IndexOf(types, a.GetType().GetElementType())); w.Write(a.Length);
 					foreach (object o in a) Write(w, o);
 					return;
 			}
@@ -58,9 +48,6 @@ namespace Photon
 				case 3: return r.ReadBoolean();
 				case 4: return r.ReadString();
 				case 5: return r.ReadDouble();
-				case 6: return r.ReadSingle();
-				case 7: return r.ReadByte();
-				case 8: return r.ReadInt16();
 				case 9:
 					var h = new Hashtable();
 					for (int n = r.ReadInt32(); n > 0; n--) { object k = Read(r); h[k] = Read(r); }
@@ -69,11 +56,6 @@ namespace Photon
 					var a = new object[r.ReadInt32()];
 					for (int i = 0; i < a.Length; i++) a[i] = Read(r);
 					return a;
-				case 11:
-					Type t = types[r.ReadByte()];
-					Array arr = Array.CreateInstance(t, r.ReadInt32());
-					for (int i = 0; i < arr.Length; i++) arr.SetValue(Read(r), i);
-					return arr;
 			}
 			throw new InvalidDataException("bad value tag " + tag);
 		}

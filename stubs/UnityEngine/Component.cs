@@ -48,18 +48,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		bool enabledValue = true;
-		public bool enabled
-		{
-			get { return enabledValue; }
-			set
-			{
-				if (enabledValue == value) return;
-				enabledValue = value;
-				if (this is MonoBehaviour mb && mb.awoken && gameObject.activeInHierarchy)
-					Engine.CallIfDefined(mb, value ? "OnEnable" : "OnDisable");
-			}
-		}
+		public bool enabled { get; set; } = true;
 	}
 
 	public class MonoBehaviour : Behaviour

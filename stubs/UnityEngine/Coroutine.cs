@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine.Coroutine, YieldInstruction and WaitForSeconds.
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -9,10 +8,9 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal IEnumerator routine;
 		internal float waitUntil;
 		internal int lastFrame;
-		internal Coroutine waitFor;
 		internal bool stopped, done;
 	}
 

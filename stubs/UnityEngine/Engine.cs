@@ -42,7 +42,7 @@ namespace UnityEngine
 				if (Active(mb) && FindMethod(mb.GetType(), method, args.Length) != null) CallMessage(mb, method, args);
 		}
 
-		/// <summary>One frame: posted actions, Start, Update, Invokes, coroutines, LateUpdate, destroys, a pending scene load.</summary>
+		/// <summary>One frame: posted actions, Start, Update, Invokes, coroutines, destroys, a pending scene load.</summary>
 		public static void Step(float deltaTime)
 		{
 			inStep = true;
@@ -63,8 +63,6 @@ namespace UnityEngine
 					if (mb.started && Active(mb)) CallIfDefined(mb, "Update");
 				RunInvokes();
 				RunCoroutines();
-				foreach (MonoBehaviour mb in LiveBehaviours())
-					if (mb.started && Active(mb)) CallIfDefined(mb, "LateUpdate");
 				RunDestroys();
 			}
 			finally { inStep = false; Input.EndFrame(); }
@@ -121,7 +119,7 @@ namespace UnityEngine
 			if (c.gameObject.activeInHierarchy) Wake(mb);
 		}
 
-		/// <summary>Awake and OnEnable of the not yet woken behaviours of a tree that is now active.</summary>
+		/// <summary>Awake of the not yet woken behaviours of a tree that is now active.</summary>
 		internal static void AwakeTree(GameObject root)
 		{
 			if (buildAdded != null)
@@ -132,17 +130,10 @@ namespace UnityEngine
 			foreach (GameObject go in Walk(root))
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components.ToArray())
-						if (c is MonoBehaviour mb && !mb.destroyed)
-						{
-							if (!mb.awoken) Wake(mb);
-							else if (mb.enabled) CallIfDefined(mb, "OnEnable");
-						}
+						if (c is MonoBehaviour mb && !mb.destroyed && !mb.awoken) Wake(mb);
 		}
 		internal static void DisableTree(GameObject root)
 		{
-			foreach (GameObject go in Walk(root))
-				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour mb && mb.awoken && mb.enabled && !mb.destroyed) CallIfDefined(mb, "OnDisable");
 			coroutines.RemoveAll(co => co.owner.gameObject == null || !co.owner.gameObject.activeInHierarchy);
 		}
 
@@ -150,7 +141,6 @@ namespace UnityEngine
 		{
 			mb.awoken = true;
 			CallIfDefined(mb, "Awake");
-			if (!mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy) CallIfDefined(mb, "OnEnable");
 		}
 
 		static void RunStart(MonoBehaviour mb)
@@ -231,8 +221,7 @@ namespace UnityEngine
 		// ---- coroutines ----
 		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
 		{
-			var co = new Coroutine { owner = mb };
-			co.stack.Push(routine);
+			var co = new Coroutine { owner = mb, routine = routine };
 			if (!mb.gameObject.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the game object '" + mb.name + "' is inactive!"); return co; }
 			coroutines.Add(co);
 			Advance(co);
@@ -244,28 +233,18 @@ namespace UnityEngine
 			{
 				if (co.stopped || co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { co.stopped = true; continue; }
 				if (co.waitUntil > Time.time || co.lastFrame == Time.frameCount) continue;
-				if (co.waitFor != null && !co.waitFor.done) continue;
 				Advance(co);
 			}
 			coroutines.RemoveAll(co => co.stopped || co.done);
 		}
 		static void Advance(Coroutine co)
 		{
-			co.waitUntil = 0; co.waitFor = null; co.lastFrame = Time.frameCount;
-			while (co.stack.Count > 0)
-			{
-				IEnumerator e = co.stack.Peek();
-				bool more = false;
-				try { more = e.MoveNext(); }
-				catch (Exception ex) { Debug.LogException(ex); }
-				if (!more) { co.stack.Pop(); continue; }
-				object y = e.Current;
-				if (y is WaitForSeconds w) co.waitUntil = Time.time + w.seconds;
-				else if (y is IEnumerator inner) { co.stack.Push(inner); continue; }
-				else if (y is Coroutine other) co.waitFor = other;
-				return;
-			}
-			co.done = true;
+			co.waitUntil = 0; co.lastFrame = Time.frameCount;
+			bool more = false;
+			try { more = co.routine.MoveNext(); }
+			catch (Exception ex) { Debug.LogException(ex); }
+			if (!more) { co.done = true; return; }
+			if (co.routine.Current is WaitForSeconds w) co.waitUntil = Time.time + w.seconds;
 		}
 
 		// ---- destroy ----
@@ -284,13 +263,6 @@ namespace UnityEngine
 			if (obj is GameObject go)
 			{
 				foreach (GameObject g in Walk(go))
-					foreach (Component c in g.components.ToArray())
-						if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed)
-						{
-							if (mb.enabled && g.activeInHierarchy) CallIfDefined(mb, "OnDisable");
-							CallIfDefined(mb, "OnDestroy");
-						}
-				foreach (GameObject g in Walk(go))
 				{
 					g.destroyed = true;
 					foreach (Component c in g.components) c.destroyed = true;
@@ -300,11 +272,6 @@ namespace UnityEngine
 			}
 			else if (obj is Component c && !(c is Transform))
 			{
-				if (c is MonoBehaviour mb && mb.awoken)
-				{
-					if (mb.enabled && mb.gameObject.activeInHierarchy) CallIfDefined(mb, "OnDisable");
-					CallIfDefined(mb, "OnDestroy");
-				}
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
 			}

@@ -66,20 +66,9 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return transform.GetComponent(type); }
 		public T[] GetComponents<T>() { return transform.GetComponents<T>(); }
 
-		/// <summary>The first active GameObject with that name (a "a/b" path looks under root "a").</summary>
+		/// <summary>The first active GameObject with that name.</summary>
 		public static GameObject Find(string name)
 		{
-			if (name.Contains("/"))
-			{
-				string[] parts = name.TrimStart('/').Split('/', 2);
-				foreach (GameObject r in Engine.roots)
-					if (r.name == parts[0] && r.activeInHierarchy)
-					{
-						Transform t = r.transform.Find(parts[1]);
-						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-					}
-				return null;
-			}
 			foreach (GameObject go in Engine.AllObjects())
 				if (go.name == name && go.activeInHierarchy) return go;
 			return null;

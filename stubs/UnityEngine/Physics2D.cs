@@ -6,18 +6,16 @@ namespace UnityEngine
 		internal virtual bool Contains(Vector2 p) { return false; }
 	}
 
-	/// <summary>An axis-aligned box of size × the object's world scale around its position + offset.</summary>
+	/// <summary>An axis-aligned box of size × the object's world scale around its position.</summary>
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size { get; set; } = Vector2.one;
-		public Vector2 offset { get; set; }
 		internal override bool Contains(Vector2 p)
 		{
 			Vector3 s = transform.lossyScale;
 			Vector3 c = transform.position;
-			float cx = c.x + offset.x * s.x, cy = c.y + offset.y * s.y;
 			float hw = System.Math.Abs(size.x * s.x) / 2, hh = System.Math.Abs(size.y * s.y) / 2;
-			return p.x >= cx - hw && p.x <= cx + hw && p.y >= cy - hh && p.y <= cy + hh;
+			return p.x >= c.x - hw && p.x <= c.x + hw && p.y >= c.y - hh && p.y <= c.y + hh;
 		}
 	}
 

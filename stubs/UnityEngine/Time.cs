@@ -6,16 +6,14 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1f;
 		public static float deltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float dt)
 		{
 			deltaTime = dt * timeScale;
 			time += deltaTime;
-			unscaledTime += dt;
 			frameCount++;
 		}
-		internal static void Reset() { timeScale = 1f; deltaTime = time = unscaledTime = 0f; frameCount = 0; }
+		internal static void Reset() { timeScale = 1f; deltaTime = time = 0f; frameCount = 0; }
 	}
 }

@@ -1,10 +1,9 @@
 // Stand-in for Unity's UnityEngine.Transform: parent and children, positions (parent scale, no rotation of children), scale, Euler angles.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform parentValue;
@@ -17,7 +16,6 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Vector3 lossyScale
 		{
@@ -65,21 +63,6 @@ namespace UnityEngine
 			parentValue = p;
 			if (p != null) p.children.Add(this);
 			else Engine.roots.Add(gameObject);
-		}
-
-		/// <summary>A child by name, or by a path of names "a/b".</summary>
-		public Transform Find(string n)
-		{
-			Transform t = this;
-			foreach (string part in n.Split('/'))
-			{
-				Transform found = null;
-				foreach (Transform c in t.children)
-					if (c.gameObject.name == part && !c.destroyed) { found = c; break; }
-				if (found == null) return null;
-				t = found;
-			}
-			return t;
 		}
 	}
 }
