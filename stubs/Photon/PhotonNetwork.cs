@@ -128,13 +128,8 @@ public static class PhotonNetwork
 			Debug.LogError("PhotonView.RPC \"" + methodName + "\" not sent: not in a room.");
 			return;
 		}
-		if (target != PhotonTargets.All)
-		{
-			client.RPC(view.viewID, methodName, target, parameters);
-			return;
-		}
-		client.RPC(view.viewID, methodName, PhotonTargets.Others, parameters);
-		view.Execute(methodName, parameters);
+		client.RPC(view.viewID, methodName, target == PhotonTargets.All ? PhotonTargets.Others : target, parameters);
+		if (target == PhotonTargets.All) view.Execute(methodName, parameters);
 	}
 
 	internal static void DeliverRpcs()

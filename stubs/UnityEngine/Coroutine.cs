@@ -11,7 +11,7 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal float waitUntil;
 		internal int lastFrame;
-		internal bool stopped, done;
+		internal bool done;
 	}
 
 	/// <summary>Resumes after this many seconds of scaled time.</summary>

@@ -231,11 +231,11 @@ namespace UnityEngine
 		{
 			foreach (Coroutine co in coroutines.ToArray())
 			{
-				if (co.stopped || co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { co.stopped = true; continue; }
+				if (co.done || co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { co.done = true; continue; }
 				if (co.waitUntil > Time.time || co.lastFrame == Time.frameCount) continue;
 				Advance(co);
 			}
-			coroutines.RemoveAll(co => co.stopped || co.done);
+			coroutines.RemoveAll(co => co.done);
 		}
 		static void Advance(Coroutine co)
 		{
