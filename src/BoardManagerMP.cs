@@ -692,6 +692,8 @@ public class BoardManagerMP : MonoBehaviour {
                 channelBoardCorrectList.Add (channelBoard [i]);
 			} else {
 				if (channelBoard [i].pChipsAll > 0) {
+					allPayChips += channelBoard [i].pChips;
+					allPayChipsAll += channelBoard [i].pChipsAll;
 					UpdateLoseResultUI (i);
 				}
 			}

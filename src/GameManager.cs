@@ -670,8 +670,8 @@ public class GameManager : MonoBehaviour
         }
 
         // countTimeFix < 10 stops the 99999 idle value from opening. isOpenKT is checked because
-        // this branch is hit on every frame of that second, and RandomAndOpen must run once per
-        // round.
+        // these branches are hit on every frame of their second, and RandomAndOpen and
+        // CloseAndClear must each run once per round.
         if (countTimeFix % maxTime == 5 && countTimeFix < 10)
         {
             if (!isOpenKT)
@@ -687,7 +687,10 @@ public class GameManager : MonoBehaviour
         }
         else if (countTimeFix % maxTime == 0)
         {
-            CloseAndClear();
+            if (isOpenKT)
+            {
+                CloseAndClear();
+            }
         }
     }
     /// <summary>

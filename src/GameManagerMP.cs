@@ -2517,7 +2517,7 @@ public class GameManagerMP: MonoBehaviour
 		int i;
 		for (i = 0; i < diffLv; i++)
 		{
-			levelBonus = levelBonus + ((oldLv + i) * 10000);
+			levelBonus = levelBonus + ((oldLv + i + 1) * 10000);
 		}
 		return levelBonus;
 	}
@@ -3394,7 +3394,7 @@ public class GameManagerMP: MonoBehaviour
 		if (isShrug == true)
 		{
 			ChannelPay cpay = payList.Find(p => p.id == cPay.id);
-			Debug.Log("ChannelPay Id : " + cpay.id);
+			Debug.Log("ChannelPay Id : " + cPay.id);
 			if (cpay != null)
 			{
 				if (localPid == cPay.playerIdOrigin && cidFrom == cPay.playerIdOrigin)
@@ -3431,7 +3431,7 @@ public class GameManagerMP: MonoBehaviour
 				int findSlotIndex = playerScript.FindPlayerSlotByPId(cPay.playerIdOrigin).id;
 				boardScript.AddChipsToChannelMP(cidFrom, (int)cPay.amount, findSlotIndex, isCatchedChannel);
 			}
-			Debug.Log("ChannelPay After Remove ShrugList Count: " + cpay.shrugedList.Count);
+			Debug.Log("ChannelPay After Remove ShrugList Count: " + cPay.shrugedList.Count);
 		}
 		else
 		{
@@ -3852,7 +3852,10 @@ public class GameManagerMP: MonoBehaviour
 			{
 				if (cPay.playerIdOrigin == aPid)
 				{
-					shrugedOrCatchedChips = (ObscuredInt)shrugedOrCatchedChips - CalculateReserveChip(cPay.channelId, (int)cPay.amount, cPay.xMultiply);
+					if (cPay.playerIdSelect == localPid)
+					{
+						shrugedOrCatchedChips = (ObscuredInt)shrugedOrCatchedChips - CalculateReserveChip(cPay.channelId, (int)cPay.amount, cPay.xMultiply);
+					}
 					selectedListTemp.Add(cPay);
 				}
 			}

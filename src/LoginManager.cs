@@ -62,7 +62,7 @@ public class LoginManager : MonoBehaviour {
 	void Start () {
 		string devideId = SystemInfo.deviceUniqueIdentifier;
 		username = devideId;
-		password = devideId.Substring(2, 8) + rndPass;
+		password = devideId.PadRight(10, '0').Substring(2, 8) + rndPass;
         btnFacebookLoginGO.SetActive(true);
         if (Application.platform == RuntimePlatform.WebGLPlayer)
         {
@@ -147,7 +147,7 @@ public class LoginManager : MonoBehaviour {
         int max = data.Length;
         for (i = 0; i < max; i++)
         {
-            if (data[i].Length == 1)
+            if (data[i].Length <= 1)
             {
                 continue;
             }
@@ -308,7 +308,7 @@ public class LoginManager : MonoBehaviour {
 				Debug.Log(perm);
 			}
 			
-			if (!CombuManager.isInitialized) {	return;}
+			if (!CombuManager.isInitialized) {	OnUserLogin(false, "CombuManager is not initialized"); return;}
             
             ApplicationModelMP.isGuestUser = false;
 			CombuManager.localUser.AuthenticatePlatform<CombuMyUser>("Facebook", aToken.UserId, OnUserLogin);

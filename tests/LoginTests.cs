@@ -57,6 +57,15 @@ public class LoginTests : TestWorld
 	}
 
 	[Fact]
+	public void ShortDeviceIdStillShowsTheButtonsAndSignsInAsGuest()
+	{
+		Environment.SetEnvironmentVariable("DEVICE_ID", "n/a");
+		Open();
+		Assert.True(Active("BtnGuestLogin") && !Active("Loading"));
+		Assert.Contains("Combu: signed in n/a", Run("call LoginManager UserLogin", "wait 0.2"));
+	}
+
+	[Fact]
 	public void L2_FacebookSignsInTheLinkedAccountAndCancelBringsButtonsBack()
 	{
 		Environment.SetEnvironmentVariable("FB_USER_ID", "fb-777");

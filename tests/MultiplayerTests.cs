@@ -183,9 +183,9 @@ public class MultiplayerTests : TestWorld
 
 		Assert.Contains("custom.Playcount=int:1\n", Account);
 		Assert.Contains("custom.Experience=long:100\n", Account);
-		Assert.Equal(10000 + 1000 + 10000, AccountChips); // profit and the level 1 -> 2 bonus
+		Assert.Equal(10000 + 1000 + 20000, AccountChips); // profit and the bonus for reaching level 2
 		Assert.True(Active("PnLevelupBonus"));
-		Assert.Contains("LevelupBonus: 10,000\n", Show()); // the bonus paid
+		Assert.Contains("LevelupBonus: 20,000\n", Show()); // the bonus paid
 		Assert.Contains("PS1Level: Lv.2\n", Show());
 		Assert.Contains(CombuManager.localUser.id + "=1", File.ReadAllText(Path.Combine(dir, "combu", "scores", "1.txt")));
 	}
@@ -294,9 +294,9 @@ public class MultiplayerTests : TestWorld
 
 	[Theory]
 	[InlineData(0, 99, 0)]
-	[InlineData(99, 100, 10000)]
-	[InlineData(99, 160, 30000)] // levels 1 -> 3: 10,000 + 20,000
-	public void CheckLevelBonusPaysTenThousandPerLevelLeft(long oldExp, long newExp, int bonus)
+	[InlineData(99, 100, 20000)]
+	[InlineData(99, 160, 50000)] // levels 1 -> 3: 20,000 + 30,000
+	public void CheckLevelBonusPaysTenThousandTimesEachLevelReached(long oldExp, long newExp, int bonus)
 	{
 		GameObject go = new GameObject();
 		go.SetActive(false);
@@ -402,17 +402,24 @@ public class MultiplayerTests : TestWorld
 		Assert.Contains("Profit: LOSE -3,000\n", Show()); // three sixes: the catcher pays 3 x 1,000
 	}
 
-	[Fact]
-	public void ShrugSelectsOnlyWhatTheChipsCanReserveBesideWhatIsHeld()
+	/// <summary>A has 1,500 chips in a shrug room where Bob bets 1,000 and Carl (returned) `carlBet` on high.</summary>
+	RelayClient ShrugRoomWithBobAndCarl(int carlBet)
 	{
 		JoinB(21, true);
 		Enter(21, user => user.chips = ObscuredLong.Encrypt(1500, DataManager.actChipsKey));
 		RelayClient c = Other("901", "Carl", 7, 21, false);
 		At(3);
 		b.RPC(1, "PayChipMP", PhotonTargets.All, 9, 1000, 8, 49000L, true, 900L, 900L, 9);
-		c.RPC(1, "PayChipMP", PhotonTargets.All, 9, 1000, 7, 49000L, true, 901L, 901L, 9);
+		c.RPC(1, "PayChipMP", PhotonTargets.All, 9, carlBet, 7, 50000L - carlBet, true, 901L, 901L, 9);
 		c.Sync();
 		Settle();
+		return c;
+	}
+
+	[Fact]
+	public void ShrugSelectsOnlyWhatTheChipsCanReserveBesideWhatIsHeld()
+	{
+		RelayClient c = ShrugRoomWithBobAndCarl(1000);
 		Steps("call GameManagerMP ControlShrugState 1", "click 0.65 0.15");
 		// each pick on high reserves 1,000 of A's 1,500
 		Func<int, string> pick = item => { Steps("call ISVManager OnItemClick " + item); return Show(); };
@@ -420,6 +427,21 @@ public class MultiplayerTests : TestWorld
 		Assert.Contains("ISVItem1: Carl 1,000 on 9\n", pick(1));       // beside Bob's reserve: 2,000 > 1,500
 		Assert.Contains("ISVItem0: Bob 1,000 on 9\n", pick(0));        // unselected: the reserve is given back
 		Assert.Contains("ISVItem1: Carl 1,000 on 9 (selected)\n", pick(1));
+		c.Disconnect();
+	}
+
+	[Fact]
+	public void AnotherPlayersPickTakenBackWithItsBetLeavesTheLocalReserve()
+	{
+		RelayClient c = ShrugRoomWithBobAndCarl(2000);
+		c.RPC(1, "UpdatePayListStatusMP", PhotonTargets.All, 777L, true, 901L, true, 900L, 9, 1000, 900L, 9); // Carl picks Bob's bet
+		c.Sync();
+		Settle();
+		b.RPC(1, "CancelAllShrugOrCatchMP", PhotonTargets.All, 900L); // Bob takes his bets back
+		Settle();
+		Steps("call GameManagerMP ControlShrugState 1", "click 0.65 0.15");
+		Steps("call ISVManager OnItemClick 0");
+		Assert.Contains("ISVItem0: Carl 2,000 on 9\n", Show()); // A's reserve is still 0: 2,000 > 1,500
 		c.Disconnect();
 	}
 

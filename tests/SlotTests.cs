@@ -29,18 +29,17 @@ public class SlotTests : TestWorld
 	}
 
 	[Fact]
-	public void S1_DailyRewardShowsMessageThenAddsKeptCoins()
+	public void S1_DailyRewardAddsKeptCoinsAtOnceThenShowsMessage()
 	{
 		Open();
 		Run("call DailyRewardController GetReward", "wait 1.4");
-		Assert.DoesNotContain("Your reward", Show());
-		Run("wait 0.2");
 		string shown = Show();
+		Assert.DoesNotContain("Your reward", shown);
+		Assert.Contains("Coins: 100", shown); // kept before the message, so leaving now loses nothing
+		Run("wait 0.2");
+		shown = Show();
 		Assert.Contains("DailyRewardPrefabCaption: Daily Reward!!!", shown);
 		Assert.Contains("DailyRewardPrefabMessage: Your reward: 100", shown);
-		Assert.Contains("Coins: 0", shown);
-		Run("wait 0.5");
-		Assert.Contains("Coins: 100", Show());
 		TimeSpan rest = TimeSpan.Parse(Run("call DailyRewardController GetTimeRest").Trim().Substring(3));
 		Assert.InRange(rest.TotalHours, 23.9, 24.0);
 		Run("wait 3");

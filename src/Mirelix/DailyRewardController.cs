@@ -49,10 +49,11 @@ public class DailyRewardController : MonoBehaviour {
         
         UnityEngine.Debug.Log("get reward: "+value+" : "+rewards[value]);
         
-        // The due time and next index are saved at once, but the coins arrive about 2 seconds
-        // later from the coroutine.
+        // The due time, next index and coins are saved at once; the coroutine only shows the
+        // message, so leaving the scene before it ends loses nothing.
         SetNewRewardTime();
         PlayerPrefs.SetInt(saveNextRewardKey, value+1);
+        MPlayer.AddCoins(rewards[value].coins);
         
         StartCoroutine(GetRewardC(rewards[value]));
     }
@@ -61,8 +62,6 @@ public class DailyRewardController : MonoBehaviour {
     {
         yield return new WaitForSeconds(1.5f);
         MGui.ShowMessageDailyReward("Daily Reward!!!", "Your reward: "+reward, 3.0f, ()=>{});
-        yield return new WaitForSeconds(0.5f);
-        MPlayer.AddCoins(reward.coins);
     }
 
     public void ResetReward()
