@@ -410,6 +410,7 @@ public class MultiplayerTests : TestWorld
 		RelayClient c = Other("901", "Carl", 7, 21, false);
 		At(3);
 		b.RPC(1, "PayChipMP", PhotonTargets.All, 9, 1000, 8, 49000L, true, 900L, 900L, 9);
+		b.Sync(); // Bob's bet reaches A first: it is the list's first row
 		c.RPC(1, "PayChipMP", PhotonTargets.All, 9, carlBet, 7, 50000L - carlBet, true, 901L, 901L, 9);
 		c.Sync();
 		Settle();
