@@ -17,12 +17,12 @@ public class ChipMove : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Although named direction, the value is stored as the absolute point to move to; the chip
-	/// stays still until this call sets isReady.
+	/// The destination is the absolute point to move to; the chip stays still until this call
+	/// sets isReady.
 	/// </summary>
-	public void SetImageAndDirection (Sprite imgChipMove, Vector2 direction) {
+	public void SetImageAndDirection (Sprite imgChipMove, Vector2 destination) {
 		this.GetComponent<SpriteRenderer>().sprite = imgChipMove;
-		_destination = direction;
+		_destination = destination;
 		isReady = true;
 	}
 

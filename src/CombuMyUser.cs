@@ -139,7 +139,7 @@ public class CombuMyUser : User
 			name = "PlayerName";
 			// Chips start as an encrypted value of DataManager.startChip under actChipsKey, not
 			// the plain amount; readers of chips must decrypt with the same key.
-			chips = ObscuredLong.Encrypt ((long)(int)DataManager.startChip, (long)DataManager.actChipsKey);
+			chips = ObscuredLong.Encrypt (DataManager.startChip, DataManager.actChipsKey);
 			diamonds = 0;
 			playcount = 0;
 			wincount = 0;
@@ -148,12 +148,12 @@ public class CombuMyUser : User
 			invitefbids = "";
 			// Rank and challenge counters hold the encrypted form of zero under actChipsKey2, so a
 			// stored 0 and a fresh account's value differ.
-			winrank1 = ObscuredInt.Encrypt (0, (int)DataManager.actChipsKey2);
-			winrank2 = ObscuredInt.Encrypt (0, (int)DataManager.actChipsKey2);
-			winrank3 = ObscuredInt.Encrypt (0, (int)DataManager.actChipsKey2);
-			winchallenge1 = ObscuredInt.Encrypt (0, (int)DataManager.actChipsKey2);
-			winchallenge2 = ObscuredInt.Encrypt (0, (int)DataManager.actChipsKey2);
-			winchallenge3 = ObscuredInt.Encrypt (0, (int)DataManager.actChipsKey2);
+			winrank1 = ObscuredInt.Encrypt (0, DataManager.actChipsKey2);
+			winrank2 = ObscuredInt.Encrypt (0, DataManager.actChipsKey2);
+			winrank3 = ObscuredInt.Encrypt (0, DataManager.actChipsKey2);
+			winchallenge1 = ObscuredInt.Encrypt (0, DataManager.actChipsKey2);
+			winchallenge2 = ObscuredInt.Encrypt (0, DataManager.actChipsKey2);
+			winchallenge3 = ObscuredInt.Encrypt (0, DataManager.actChipsKey2);
 			tmrefillcount = 0;
 		}
 		

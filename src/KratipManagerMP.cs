@@ -70,10 +70,10 @@ public class KratipManagerMP : MonoBehaviour
 		{
 			return;
 		}
-		int num = count - 1;
-		historyResults[num].rstDice1.SetActive(true);
-		historyResults[num].rstDice2.SetActive(true);
-		historyResults[num].rstDice3.SetActive(true);
+		int historyIdx = count - 1;
+		historyResults[historyIdx].rstDice1.SetActive(true);
+		historyResults[historyIdx].rstDice2.SetActive(true);
+		historyResults[historyIdx].rstDice3.SetActive(true);
 	}
 
 	public void KratipSetup()
@@ -94,18 +94,18 @@ public class KratipManagerMP : MonoBehaviour
 	{
 		goClose.SetActive(false);
 		goOpen.SetActive(true);
-		Vector2 vector = kratipObj.transform.position;
+		Vector2 kratipPos = kratipObj.transform.position;
 		// x is an absolute world position, while y is offset from the bowl's y. Dice 1 lands left
 		// and low, dice 2 centred and high, dice 3 right and low, so the three never overlap.
-		Vector2 v = new Vector2(Random.Range(-0.3f, -0.5f), vector.y + Random.Range(-0.24f, -0.04f));
-		Vector2 v2 = new Vector2(Random.Range(-0.2f, 0.2f), vector.y + Random.Range(0.26f, 0.46f));
-		Vector2 v3 = new Vector2(Random.Range(0.3f, 0.5f), vector.y + Random.Range(-0.24f, -0.04f));
-		goDiceShow1.SetActive(value: true);
-		goDiceShow1.transform.position = v;
-		goDiceShow2.SetActive(value: true);
-		goDiceShow2.transform.position = v2;
-		goDiceShow3.SetActive(value: true);
-		goDiceShow3.transform.position = v3;
+		Vector2 dice1Pos = new Vector2(Random.Range(-0.3f, -0.5f), kratipPos.y + Random.Range(-0.24f, -0.04f));
+		Vector2 dice2Pos = new Vector2(Random.Range(-0.2f, 0.2f), kratipPos.y + Random.Range(0.26f, 0.46f));
+		Vector2 dice3Pos = new Vector2(Random.Range(0.3f, 0.5f), kratipPos.y + Random.Range(-0.24f, -0.04f));
+		goDiceShow1.SetActive(true);
+		goDiceShow1.transform.position = dice1Pos;
+		goDiceShow2.SetActive(true);
+		goDiceShow2.transform.position = dice2Pos;
+		goDiceShow3.SetActive(true);
+		goDiceShow3.transform.position = dice3Pos;
 	}
 
 	[System.Serializable]

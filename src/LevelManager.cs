@@ -12,24 +12,22 @@ public class LevelManager
 		{
 			return 1;
 		}
-		int num = 2 + (int)Mathf.Floor(Mathf.Log10((float)exp / 100f) / Mathf.Log10(1.5f));
-		if (num > 99)
+		int level = 2 + (int)Mathf.Floor(Mathf.Log10(exp / 100f) / Mathf.Log10(1.5f));
+		if (level > 99)
 		{
-			num = 99;
+			level = 99;
 		}
-		return num;
+		return level;
 	}
 
 	public static long GetNextLevelExp(int lv)
 	{
-		float num = lv - 1;
-		return (long)(100f * Mathf.Pow(1.5f, num));
+		return (long)(100f * Mathf.Pow(1.5f, lv - 1));
 	}
 
 	public static long GetLastLevelExp(int lv)
 	{
-		float num = lv - 2;
-		return (long)(100f * Mathf.Pow(1.5f, num));
+		return (long)(100f * Mathf.Pow(1.5f, lv - 2));
 	}
 
 	/// <summary>

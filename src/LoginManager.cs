@@ -60,9 +60,9 @@ public class LoginManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		string devideId = SystemInfo.deviceUniqueIdentifier;
-		username = devideId;
-		password = devideId.PadRight(10, '0').Substring(2, 8) + rndPass;
+		string deviceId = SystemInfo.deviceUniqueIdentifier;
+		username = deviceId;
+		password = deviceId.PadRight(10, '0').Substring(2, 8) + rndPass;
         btnFacebookLoginGO.SetActive(true);
         if (Application.platform == RuntimePlatform.WebGLPlayer)
         {
@@ -156,7 +156,7 @@ public class LoginManager : MonoBehaviour {
             if (!char.Parse(splitData[2].Substring(0, 1)).Equals('"'))
             {
                 string userId = splitData[0];
-                long chipDE = (ObscuredLong)long.Parse(splitData[2]);
+                long chipDE = long.Parse(splitData[2]);
                 long chip = ObscuredLong.Decrypt(chipDE, DataManager.actChipsKey);
 
                 if (chip % 1000 != 0)
@@ -173,7 +173,7 @@ public class LoginManager : MonoBehaviour {
             else
             {
                 string userId = splitData[0];
-                long chipDE = (ObscuredLong)long.Parse(splitData[2].Split('"')[1]);
+                long chipDE = long.Parse(splitData[2].Split('"')[1]);
                 long chip = ObscuredLong.Decrypt(chipDE, DataManager.actChipsKey);
 
                 if (chip % 1000 != 0)
@@ -267,7 +267,7 @@ public class LoginManager : MonoBehaviour {
 			PhotonNetwork.AuthValues = new AuthenticationValues();
 			PhotonNetwork.AuthValues.UserId = PhotonNetwork.playerName;
 			
-			PhotonNetwork.ConnectUsingSettings((string)DataManager.photonUsingSetting);
+			PhotonNetwork.ConnectUsingSettings(DataManager.photonUsingSetting);
         }
 	}
 
