@@ -39,9 +39,9 @@ public class BoardManager : MonoBehaviour {
 		/// </summary>
 		public bool isCorrect;
 
-		public ChannelBoard(int num,GameObject obj, GameObject img, TextMesh txt, int multiply)
+		public ChannelBoard(int channelId,GameObject obj, GameObject img, TextMesh txt, int multiply)
 		{
-			id = num;
+			id = channelId;
 			channelObj = obj;
 			imageChips = img;
 			textChips = txt;
@@ -59,8 +59,8 @@ public class BoardManager : MonoBehaviour {
     /// values reaches the win checks that use these fields, but not the resultText checks, which
     /// read DataManager directly.
     /// </summary>
-    private int maxLowPoint = (int)DataManager.maxLowPoints;
-    private int minHighPoint = (int)DataManager.minHighPoints;
+    private int maxLowPoint = DataManager.maxLowPoints;
+    private int minHighPoint = DataManager.minHighPoints;
     /// <summary>
     /// A total of exactly 11 is its own result: field 11 pays on it, and CheckResultCallText
     /// announces nothing for it.
@@ -69,7 +69,7 @@ public class BoardManager : MonoBehaviour {
     /// <summary>
     /// Amount taken off the rate of fields 123 and 456 when only two of their three faces show.
     /// </summary>
-    private int cutTos3Out2 = (int)DataManager.cutTos3Out2;
+    private int cutTos3Out2 = DataManager.cutTos3Out2;
 
 
 
@@ -151,8 +151,8 @@ public class BoardManager : MonoBehaviour {
 		}
 
 
-		int count2 = spResultBlackBlocks.Length;
-		for (int i = 0; i < count2; i++)
+		int blockCount = spResultBlackBlocks.Length;
+		for (int i = 0; i < blockCount; i++)
 		{
 			spResultBlackBlocks[i].SetActive(false);
 		}
@@ -296,8 +296,7 @@ public class BoardManager : MonoBehaviour {
 		int count = vals.Length;
 		for (int i = 0; i < count; i++)
 		{
-			int getPnt = vals [i];
-			sumPoints += getPnt;
+			sumPoints += vals [i];
 		}
 	}
 
@@ -314,15 +313,15 @@ public class BoardManager : MonoBehaviour {
 
 		// Low is tested first, then high, then 11. If the total matches none of them, resultText
 		// keeps whatever it held before.
-		if(sumPoints <= (int)DataManager.maxLowPoints)
+		if(sumPoints <= DataManager.maxLowPoints)
 		{
 			resultText = DataManager.textLow;
 		} 
-		else if(sumPoints >= (int)DataManager.minHighPoints)
+		else if(sumPoints >= DataManager.minHighPoints)
 		{
 			resultText = DataManager.textHigh;
 		}
-	    else if (sumPoints == 11)
+	    else if (sumPoints == hiloPoint)
 		{
 			resultText = DataManager.textHilo;
 		}

@@ -409,7 +409,7 @@ public class GameManager : MonoBehaviour
             // Below the smallest level-1 chip the player cannot bet, so the game-over step takes
             // over. The coin save is skipped on that path, and ActivateGameOver saves the reset
             // balance instead.
-            if (ownPlayer.chips < (int) DataManager.valChipLv1Arr[0])
+            if (ownPlayer.chips < DataManager.valChipLv1Arr[0])
             {
                 Invoke("ActivateGameOver", 1);
             }
@@ -473,18 +473,18 @@ public class GameManager : MonoBehaviour
         // once more.
         if (isSit && (selectedChips > ownPlayer.chips))
         {
-            int rstIdx = FindChipIdByValue(ownPlayer.chips);
-            if (rstIdx != 0)
+            int chipId = FindChipIdByValue(ownPlayer.chips);
+            if (chipId != 0)
             {
-                ChangeSelectedChipsByBtn(rstIdx);
+                ChangeSelectedChipsByBtn(chipId);
             }
             else
             {
                 CheckAndChangeSelectChip();
-                rstIdx = FindChipIdByValue(ownPlayer.chips);
-                if (rstIdx != 0)
+                chipId = FindChipIdByValue(ownPlayer.chips);
+                if (chipId != 0)
                 {
-                    ChangeSelectedChipsByBtn(rstIdx);
+                    ChangeSelectedChipsByBtn(chipId);
                 }
             }
         }
@@ -503,8 +503,8 @@ public class GameManager : MonoBehaviour
     public void KratipEffect(int direction)
     {
         float speed = 14;
-        float scaleSkp = 0.006f;
-        float rotSkp = 100;
+        float scaleStep = 0.006f;
+        float rotStep = 100;
         float timeShakeLimit = 1;
 
         if (direction == -1)
@@ -515,7 +515,7 @@ public class GameManager : MonoBehaviour
             Vector3 position = kratipScript.kratipObj.transform.position;
             Vector3 move = new Vector3(0, -0.1f, 0);
             Vector3 scale = kratipScript.kratipObj.transform.localScale;
-            Vector3 scaleUp = new Vector3(scale.x + scaleSkp, scale.y + scaleSkp, scale.z + scaleSkp);
+            Vector3 scaleUp = new Vector3(scale.x + scaleStep, scale.y + scaleStep, scale.z + scaleStep);
 
             // The bowl moves down until y reaches 0 and grows until its scale reaches 1. Both
             // checks come before the step, so each can overshoot by one step.
@@ -532,7 +532,7 @@ public class GameManager : MonoBehaviour
             Vector3 position = kratipScript.kratipObj.transform.position;
             Vector3 move = new Vector3(0, 0.1f, 0);
             Vector3 scale = kratipScript.kratipObj.transform.localScale;
-            Vector3 scaleDown = new Vector3(scale.x - scaleSkp, scale.y - scaleSkp, scale.z - scaleSkp);
+            Vector3 scaleDown = new Vector3(scale.x - scaleStep, scale.y - scaleStep, scale.z - scaleStep);
 
             // The bowl moves up to y 2.95 and shrinks to scale 0.7, again checking before the
             // step.
@@ -557,12 +557,12 @@ public class GameManager : MonoBehaviour
                 // direction.
                 if (euler.z < 30 && (shakeDirection == 1))
                 {
-                    Vector3 rotR = new Vector3(euler.x, euler.y, euler.z + rotSkp * Time.deltaTime);
+                    Vector3 rotR = new Vector3(euler.x, euler.y, euler.z + rotStep * Time.deltaTime);
                     kratipScript.kratipObj.transform.localEulerAngles = rotR;
 
                 } else if (euler.z < 30 && (shakeDirection == -1))
                 {
-                    Vector3 rotL = new Vector3(euler.x, euler.y, euler.z - rotSkp * Time.deltaTime);
+                    Vector3 rotL = new Vector3(euler.x, euler.y, euler.z - rotStep * Time.deltaTime);
                     kratipScript.kratipObj.transform.localEulerAngles = rotL;
 
                 } else
@@ -621,8 +621,7 @@ public class GameManager : MonoBehaviour
         // shows "0".
         if (countTimeFix > 5 && (!isManual))
         {
-            string s = (countTimeFix - 5).ToString();
-            txtTimer.text = s;
+            txtTimer.text = (countTimeFix - 5).ToString();
         }
         else {
             txtTimer.text = "0";
@@ -1306,8 +1305,7 @@ public class GameManager : MonoBehaviour
     }
     public int FindChipIndexById(int id)
     {
-        int idx = Array.FindIndex(myChips, c => c.id == id);
-        return idx;
+        return Array.FindIndex(myChips, c => c.id == id);
     }
     /// <summary>
     /// Returns the id of the last chip in myChips whose value is at most val, or 0 when none is.
@@ -1316,16 +1314,16 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public int FindChipIdByValue(int val)
     {
-        int idx = 0;
+        int chipId = 0;
         int maxLen = myChips.Length;
         for (int i = 0; i < maxLen; i++)
         {
             if (myChips[i].value <= val)
             {
-                idx = myChips[i].id;
+                chipId = myChips[i].id;
             }
         }
-        return idx;
+        return chipId;
     }
     /// <summary>
     /// A chip the player cannot afford leaves both the highlight and selectedChips unchanged.
@@ -1470,10 +1468,10 @@ public class GameManager : MonoBehaviour
             myChips[2].btnChip.GetComponentInChildren<Text>().text = DataManager.chipLv1Arr[2];
             myChips[3].btnChip.GetComponentInChildren<Text>().text = DataManager.chipLv1Arr[3];
 
-            myChips[0].value = (int)DataManager.valChipLv1Arr[0];
-            myChips[1].value = (int)DataManager.valChipLv1Arr[1];
-            myChips[2].value = (int)DataManager.valChipLv1Arr[2];
-            myChips[3].value = (int)DataManager.valChipLv1Arr[3];
+            myChips[0].value = DataManager.valChipLv1Arr[0];
+            myChips[1].value = DataManager.valChipLv1Arr[1];
+            myChips[2].value = DataManager.valChipLv1Arr[2];
+            myChips[3].value = DataManager.valChipLv1Arr[3];
 
         }
         else if (lv == 2)
@@ -1488,10 +1486,10 @@ public class GameManager : MonoBehaviour
             myChips[2].btnChip.GetComponentInChildren<Text>().text = DataManager.chipLv2Arr[2];
             myChips[3].btnChip.GetComponentInChildren<Text>().text = DataManager.chipLv2Arr[3];
 
-            myChips[0].value = (int)DataManager.valChipLv2Arr[0];
-            myChips[1].value = (int)DataManager.valChipLv2Arr[1];
-            myChips[2].value = (int)DataManager.valChipLv2Arr[2];
-            myChips[3].value = (int)DataManager.valChipLv2Arr[3];
+            myChips[0].value = DataManager.valChipLv2Arr[0];
+            myChips[1].value = DataManager.valChipLv2Arr[1];
+            myChips[2].value = DataManager.valChipLv2Arr[2];
+            myChips[3].value = DataManager.valChipLv2Arr[3];
         }
         else if (lv == 3)
         {
@@ -1505,10 +1503,10 @@ public class GameManager : MonoBehaviour
             myChips[2].btnChip.GetComponentInChildren<Text>().text = DataManager.chipLv3Arr[2];
             myChips[3].btnChip.GetComponentInChildren<Text>().text = DataManager.chipLv3Arr[3];
 
-            myChips[0].value = (int)DataManager.valChipLv3Arr[0];
-            myChips[1].value = (int)DataManager.valChipLv3Arr[1];
-            myChips[2].value = (int)DataManager.valChipLv3Arr[2];
-            myChips[3].value = (int)DataManager.valChipLv3Arr[3];
+            myChips[0].value = DataManager.valChipLv3Arr[0];
+            myChips[1].value = DataManager.valChipLv3Arr[1];
+            myChips[2].value = DataManager.valChipLv3Arr[2];
+            myChips[3].value = DataManager.valChipLv3Arr[3];
         }
     }
     /// <summary>
@@ -1518,12 +1516,12 @@ public class GameManager : MonoBehaviour
     /// </summary>
     void CheckAndChangeSelectChip()
     {
-        if (ownPlayer.chips < (int)DataManager.valChipLv3Arr[0] && ownPlayer.chips >= (int)DataManager.valChipLv2Arr[0] && levelChip > 2)
+        if (ownPlayer.chips < DataManager.valChipLv3Arr[0] && ownPlayer.chips >= DataManager.valChipLv2Arr[0] && levelChip > 2)
         {
             levelChip = 2;
             SetSelectChipTextAndValue(levelChip);
             DataManager.SaveChipLevel(levelChip);
-        } else if (ownPlayer.chips < (int)DataManager.valChipLv2Arr[0] && levelChip > 1)
+        } else if (ownPlayer.chips < DataManager.valChipLv2Arr[0] && levelChip > 1)
         {
             levelChip = 1;
             SetSelectChipTextAndValue(levelChip);
@@ -1536,13 +1534,13 @@ public class GameManager : MonoBehaviour
     /// </summary>
     void StartChangeSelectChip()
     {
-        if (ownPlayer.chips < (int)DataManager.valChipLv3Arr[0] && ownPlayer.chips >= (int)DataManager.valChipLv2Arr[0] && levelChip > 2)
+        if (ownPlayer.chips < DataManager.valChipLv3Arr[0] && ownPlayer.chips >= DataManager.valChipLv2Arr[0] && levelChip > 2)
         {
             levelChip = 2;
             SetSelectChipTextAndValue(levelChip);
             DataManager.SaveChipLevel(levelChip);
         }
-        else if (ownPlayer.chips < (int)DataManager.valChipLv2Arr[0] && levelChip > 1)
+        else if (ownPlayer.chips < DataManager.valChipLv2Arr[0] && levelChip > 1)
         {
             levelChip = 1;
             SetSelectChipTextAndValue(levelChip);
