@@ -202,21 +202,21 @@ public class BoardManagerMP : MonoBehaviour {
 	/// from 1000 to 9999 keep all digits.
 	/// </summary>
 	private string GetBoardStringFormat(int val) {
-		string tmpS = "";
-		float val2 = (float)val;
-		float remainder = 0f;
+		string formatted = "";
+		float floatVal = val;
+		float scaled = 0f;
 		if (val >= 1000000) {
-			remainder = (val2 / 1000000f);
-			tmpS = remainder.ToString () + "M";
+			scaled = (floatVal / 1000000f);
+			formatted = scaled.ToString () + "M";
 		} 
 		else if (val >= 10000) {
-			remainder = (val2 / 1000f);
-			tmpS = remainder.ToString () + "K";
+			scaled = (floatVal / 1000f);
+			formatted = scaled.ToString () + "K";
 		} 
 		else {
-			tmpS = val.ToString ();
+			formatted = val.ToString ();
 		}
-		return tmpS;
+		return formatted;
 	}
 	/// <summary>
 	/// end send chips
@@ -276,7 +276,7 @@ public class BoardManagerMP : MonoBehaviour {
 			resultText = DataManager.textLow;
 		} else if (sumPoints >= DataManager.minHighPoints) {
 			resultText = DataManager.textHigh;
-		} else if (sumPoints == 11) {
+		} else if (sumPoints == hiloPoint) {
 			resultText = DataManager.textHilo;
 		}
 
@@ -654,7 +654,7 @@ public class BoardManagerMP : MonoBehaviour {
 			resultText = DataManager.textLow;
 		} else if (sumPoints >= DataManager.minHighPoints) {
 			resultText = DataManager.textHigh;
-		} else if (sumPoints == 11) {
+		} else if (sumPoints == hiloPoint) {
 			resultText = DataManager.textHilo;
 		}
 
@@ -709,11 +709,11 @@ public class BoardManagerMP : MonoBehaviour {
 			ObscuredInt exactWinChips = 0;
 			ObscuredInt payChip = 0;
 
-			int mypl = myPayList.Count;
-			for (int i = 0; i < mypl; i++) {
+			int myPayCount = myPayList.Count;
+			for (int i = 0; i < myPayCount; i++) {
 				payChip += myPayList [i].chips;
 				ObscuredInt _i = i;
-				BoardManagerMP.ChannelBoard cBoard = channelBoardCorrectList.Find (c => c.id == myPayList [_i].cid);
+				ChannelBoard cBoard = channelBoardCorrectList.Find (c => c.id == myPayList [_i].cid);
 				if (cBoard != null) {
 					// Each of the player's own bets on a winning spot returns stake plus profit;
 					// bets on losing spots add nothing and stay in payChip as a cost.
@@ -721,14 +721,14 @@ public class BoardManagerMP : MonoBehaviour {
 				}
 			}
 
-			int channelShf = shrugList.Count;
-			for (int i = 0; i < channelShf; i++) {
+			int shrugCount = shrugList.Count;
+			for (int i = 0; i < shrugCount; i++) {
 				// Only moves made by the local player count. Moving a stake shifts its profit from
 				// the source spot to the target spot; the stake itself is not touched here.
 				if (shrugList [i].playerIdShrug == playerId) {
 					ObscuredInt _i = i;
-					BoardManagerMP.ChannelBoard cBoardShfFrom = channelBoardCorrectList.Find (c => c.id == shrugList [_i].channelIdFrom);
-					BoardManagerMP.ChannelBoard cBoardShfTo = channelBoardCorrectList.Find (c => c.id == shrugList [_i].channelIdTo);
+					ChannelBoard cBoardShfFrom = channelBoardCorrectList.Find (c => c.id == shrugList [_i].channelIdFrom);
+					ChannelBoard cBoardShfTo = channelBoardCorrectList.Find (c => c.id == shrugList [_i].channelIdTo);
 					if (cBoardShfFrom != null) {
 						exactWinChips -= CalculateChannelProfit (cBoardShfFrom, shrugList [i].amount);
 					}
@@ -738,13 +738,13 @@ public class BoardManagerMP : MonoBehaviour {
 				}
 			}
 
-			int channelCatch = catchList.Count;
-			for (int i = 0; i < channelCatch; i++) {
+			int catchCount = catchList.Count;
+			for (int i = 0; i < catchCount; i++) {
 				// For a catch made by this player, a winning source spot removes its profit; a
 				// losing one adds the caught amount back.
 				if (catchList [i].playerIdShrug == playerId) {
 					ObscuredInt _i = i;
-					BoardManagerMP.ChannelBoard cBoardCatch = channelBoardCorrectList.Find (c => c.id == catchList [_i].channelIdFrom);
+					ChannelBoard cBoardCatch = channelBoardCorrectList.Find (c => c.id == catchList [_i].channelIdFrom);
 					if (cBoardCatch != null) {
 						exactWinChips -= CalculateChannelProfit (cBoardCatch, catchList [i].amount);
 					}
@@ -769,78 +769,78 @@ public class BoardManagerMP : MonoBehaviour {
 	/// id that matches no case returns false.
 	/// </summary>
 	private bool CalculateChannelResult(ChannelBoard cBoard) {
-		bool isTrue = false;
+		bool isCorrect = false;
 		// Ids 0 to 11 are the low, high, exact-sum, single-face and face-plus-low spots.
 		if (cBoard.id <= 11) {
 			switch (cBoard.id) {
 			case 0:
 				if (sumPoints <= maxLowPoint) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 9:
 				if (sumPoints >= minHighPoint) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 11:
 				if (sumPoints == hiloPoint) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 1:
 				if (countD1 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 2:
 				if (countD2 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 3:
 				if (countD3 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 4:
 				if (countD4 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 5:
 				if (countD5 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 6:
 				if (countD6 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 10:
 				if (countD1 >= 1 && sumPoints <= maxLowPoint) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			}
@@ -848,79 +848,79 @@ public class BoardManagerMP : MonoBehaviour {
 			switch (cBoard.id) {
 			case 59:
 				if (countD5 >= 1 && sumPoints >= minHighPoint) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 69:
 				if (countD6 >= 1 && sumPoints >= minHighPoint) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			// Any two of the three faces count as a win here; the reduced pay is applied in
 			// CalculateChannelProfit.
 			case 123:
 				if (countD1 >= 1 && countD2 >= 1 && countD3 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else if (countD1 >= 1 && countD2 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else if (countD1 >= 1 && countD3 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else if (countD2 >= 1 && countD3 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 456:
 				if (countD4 >= 1 && countD5 >= 1 && countD6 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else if (countD4 >= 1 && countD5 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else if (countD4 >= 1 && countD6 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else if (countD5 >= 1 && countD6 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 52:
 				if (countD5 >= 1 && countD2 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 56:
 				if (countD5 >= 1 && countD6 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 60:
 				if (countD6 >= 1 && sumPoints <= maxLowPoint) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 61:
 				if (countD6 >= 1 && countD1 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 62:
 				if (countD6 >= 1 && countD2 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			}
@@ -928,72 +928,72 @@ public class BoardManagerMP : MonoBehaviour {
 			switch (cBoard.id) {
 			case 49:
 				if (countD4 >= 1 && sumPoints >= minHighPoint) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 34:
 				if (countD3 >= 1 && countD4 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 45:
 				if (countD4 >= 1 && countD5 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 50:
 				if (countD5 >= 1 && sumPoints <= maxLowPoint) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 36:
 				if (countD3 >= 1 && countD6 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 35:
 				if (countD3 >= 1 && countD5 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 39:
 				if (countD3 >= 1 && sumPoints >= minHighPoint) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 40:
 				if (countD4 >= 1 && sumPoints <= maxLowPoint) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 41:
 				if (countD4 >= 1 && countD1 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 46:
 				if (countD4 >= 1 && countD6 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			}
@@ -1001,70 +1001,70 @@ public class BoardManagerMP : MonoBehaviour {
 			switch (cBoard.id) {
 			case 30:
 				if (countD3 >= 1 && sumPoints <= maxLowPoint) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 12:
 				if (countD1 >= 1 && countD2 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 20:
 				if (countD2 >= 1 && sumPoints <= maxLowPoint) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 15:
 				if (countD1 >= 1 && countD5 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 16:
 				if (countD1 >= 1 && countD6 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 23:
 				if (countD2 >= 1 && countD3 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 24:
 				if (countD2 >= 1 && countD4 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 25:
 				if (countD2 >= 1 && countD5 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			case 31:
 				if (countD3 >= 1 && countD1 >= 1) {
-					isTrue = true;
+					isCorrect = true;
 				} else {
-					isTrue = false;
+					isCorrect = false;
 				}
 				break;
 			}
 		}
-		return isTrue;
+		return isCorrect;
 	}
 
 	/// <summary>
@@ -1137,11 +1137,11 @@ public class BoardManagerMP : MonoBehaviour {
 	public void WinChipEffect(Vector2 pos, int sid){
         // Animates a chip from a board position to a seat. Nothing is spawned if no object carries
         // the seat tag.
-        GameObject SGO = GameObject.FindGameObjectWithTag(pSlotTags[sid]);
-        if (SGO != null){
+        GameObject seatGO = GameObject.FindGameObjectWithTag(pSlotTags[sid]);
+        if (seatGO != null){
             GameObject cmGO = Instantiate(ChipMoveGO);
             cmGO.transform.position = pos;
-            Vector2 target = SGO.transform.position;
+            Vector2 target = seatGO.transform.position;
             // Always uses the chip image of the first spot, whichever spot paid.
             Sprite SpriteObj = channelBoard[0].imageChips.GetComponent<SpriteRenderer>().sprite;
             cmGO.GetComponent<ChipMove>().SetImageAndDirection(SpriteObj, target);
@@ -1296,8 +1296,7 @@ public class BoardManagerMP : MonoBehaviour {
 
 	public Vector2 GetChannelBoardPosition(int cid){
 		int itemIndex = findChannelIndexById (cid);
-		Vector2 vec = channelBoard [itemIndex].imageChips.transform.position;
-		return vec;
+		return channelBoard [itemIndex].imageChips.transform.position;
 	}
 
 	/// <summary>
@@ -1315,10 +1314,10 @@ public class BoardManagerMP : MonoBehaviour {
 			SpriteObj = GameManagerMP.instance.myChips[1].imageEffect;
 		}
 
-		GameObject SGO = GameObject.FindGameObjectWithTag(pSlotTags[slotId]);
-		if (SGO != null) {
+		GameObject seatGO = GameObject.FindGameObjectWithTag(pSlotTags[slotId]);
+		if (seatGO != null) {
 			GameObject cmGO = Instantiate (ChipMoveGO);
-			cmGO.transform.position = SGO.transform.position;
+			cmGO.transform.position = seatGO.transform.position;
 			Vector2 target = GetChannelBoardPosition (cid);
 			cmGO.GetComponent<ChipMove> ().SetImageAndDirection (SpriteObj, target);
 		} 
@@ -1339,8 +1338,8 @@ public class BoardManagerMP : MonoBehaviour {
 			SpriteObj = GameManagerMP.instance.myChips[1].imageEffect;
 		}
 
-		GameObject SGO = GameObject.FindGameObjectWithTag(pSlotTags[slotId]);
-		if (SGO != null) {
+		GameObject seatGO = GameObject.FindGameObjectWithTag(pSlotTags[slotId]);
+		if (seatGO != null) {
 			GameObject cmGO = Instantiate (ChipMoveGO);
 			Vector2 target = new Vector2 (0f, 0f);
 			if (isMovehand) {
@@ -1371,14 +1370,14 @@ public class BoardManagerMP : MonoBehaviour {
 					cmGO.transform.Rotate (0f, 0f, -18f);
 					break;
 				}
-				cmGO.transform.position = SGO.transform.position;
+				cmGO.transform.position = seatGO.transform.position;
 				target = GetChannelBoardPosition (cidFrom);
 			} else if (isShrug) {
 				cmGO.transform.position = GetChannelBoardPosition (cidFrom);
 				target = GetChannelBoardPosition (cidTo);
 			} else {
 				cmGO.transform.position = GetChannelBoardPosition (cidFrom);
-				target = SGO.transform.position;
+				target = seatGO.transform.position;
 			}
 			cmGO.GetComponent<ChipMove> ().SetImageAndDirection (SpriteObj, target);
 		}
@@ -1387,21 +1386,21 @@ public class BoardManagerMP : MonoBehaviour {
 	/// <summary>
 	/// Takes the array index, not the spot id, so callers pass the loop index.
 	/// </summary>
-	private void UpdateWinResultUI(int cid, int profit, int profitAll) {
-		channelBoard [cid].textChips.text = "+" + GetBoardStringFormat(profit);
-		channelBoard [cid].textChips.color = Color.green;
+	private void UpdateWinResultUI(int index, int profit, int profitAll) {
+		channelBoard [index].textChips.text = "+" + GetBoardStringFormat(profit);
+		channelBoard [index].textChips.color = Color.green;
 
-		channelBoard [cid].textChipsAll.text = "+" + GetBoardStringFormat(profitAll);
-		channelBoard [cid].textChipsAll.color = Color.green;
+		channelBoard [index].textChipsAll.text = "+" + GetBoardStringFormat(profitAll);
+		channelBoard [index].textChipsAll.color = Color.green;
 	}
 
 	/// <summary>
 	/// Shows the full stakes as lost, again by array index.
 	/// </summary>
-	private void UpdateLoseResultUI(int cid) {
-        channelBoard[cid].textChips.color = Color.red;
-        channelBoard [cid].textChips.text = "-" + GetBoardStringFormat(channelBoard[cid].pChips);
-		channelBoard [cid].textChipsAll.color = Color.red;
-		channelBoard [cid].textChipsAll.text = "-" + GetBoardStringFormat(channelBoard[cid].pChipsAll);
+	private void UpdateLoseResultUI(int index) {
+        channelBoard[index].textChips.color = Color.red;
+        channelBoard [index].textChips.text = "-" + GetBoardStringFormat(channelBoard[index].pChips);
+		channelBoard [index].textChipsAll.color = Color.red;
+		channelBoard [index].textChipsAll.text = "-" + GetBoardStringFormat(channelBoard[index].pChipsAll);
 	}
 }
