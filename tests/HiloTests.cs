@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The single-player table's jobs (SP1–SP9) as a player runs them, and the rules they rest on.</summary>
+/// <summary>The single-player table's jobs as a player runs them, and the rules they rest on.</summary>
 public class HiloTests : TestWorld
 {
 	/// <summary>A fresh start of the Hilo scene with these saved settings; every die shows 1.</summary>
@@ -35,7 +35,7 @@ public class HiloTests : TestWorld
 	static BoardManager Board { get { return Engine.Find("GameManager").GetComponent<BoardManager>(); } }
 
 	[Fact]
-	public void SP1_TapOnFieldStakesTheSelectedChip()
+	public void TapOnFieldStakesTheSelectedChip()
 	{
 		Open();
 		Assert.DoesNotContain("Field0Bet", Run(Tap(0), "wait 0.2", "show"));   // the closed first second
@@ -50,7 +50,7 @@ public class HiloTests : TestWorld
 	}
 
 	[Fact]
-	public void SP2_TimerRoundCountsDownOpensSettlesSavesAndClears()
+	public void TimerRoundCountsDownOpensSettlesSavesAndClears()
 	{
 		Open();
 		Assert.Contains("Timer: 4", Run("wait 1.1", "show"));
@@ -76,7 +76,7 @@ public class HiloTests : TestWorld
 	}
 
 	[Fact]
-	public void SP3_ManualModeOpensClosesAndTiltsOnlyWithAnEmptyBoard()
+	public void ManualModeOpensClosesAndTiltsOnlyWithAnEmptyBoard()
 	{
 		Open(manual: 1);
 		Assert.Contains("OpenButtonText: Open", Run("wait 2", "show"));
@@ -100,7 +100,7 @@ public class HiloTests : TestWorld
 	}
 
 	[Fact]
-	public void SP4_RepeatClearAndResetGiveStakesBack()
+	public void RepeatClearAndResetGiveStakesBack()
 	{
 		Open();
 		Run("wait 1.1", Tap(0), "wait 9.5", "wait 1");                        // low won: 11,000; next round's bets open
@@ -116,7 +116,7 @@ public class HiloTests : TestWorld
 	}
 
 	[Fact]
-	public void SP5_ChipChoiceAndChipLevelFallWithTheBalance()
+	public void ChipChoiceAndChipLevelFallWithTheBalance()
 	{
 		Open(coin: 15000, level: 3);                                          // below the first level-3 chip
 		Assert.Equal(2, PlayerPrefs.GetInt("ChipLevel"));
@@ -134,7 +134,7 @@ public class HiloTests : TestWorld
 	}
 
 	[Fact]
-	public void SP6_StandUpAndSitByTappingASeat()
+	public void StandUpAndSitByTappingASeat()
 	{
 		Open();
 		string s = Run("call GameManager Separator", "wait 1.1", Tap(0), "wait 0.2", "show");
@@ -148,7 +148,7 @@ public class HiloTests : TestWorld
 	}
 
 	[Fact]
-	public void SP7_HistoryToggles()
+	public void HistoryToggles()
 	{
 		Open();
 		Run("wait 6");
@@ -160,7 +160,7 @@ public class HiloTests : TestWorld
 	}
 
 	[Fact]
-	public void SP8_GameOverResetsTheBalanceAndGoesToTheMenu()
+	public void GameOverResetsTheBalanceAndGoesToTheMenu()
 	{
 		Open(coin: 1000);
 		string s = Run("wait 1.1", Tap(9), "wait 5.3", "show");               // lost the last chip
@@ -174,7 +174,7 @@ public class HiloTests : TestWorld
 	}
 
 	[Fact]
-	public void SP9_BackToLobby()
+	public void BackToLobby()
 	{
 		Open();
 		Run("wait 0.5", "call GameManager BackToLobby", "wait 0.1");

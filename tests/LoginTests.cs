@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The login scene's (MainScene) jobs (L1–L5) as a player runs them, and the login's own rules.</summary>
+/// <summary>The login scene's (MainScene) jobs as a player runs them, and the login's own rules.</summary>
 public class LoginTests : TestWorld
 {
 	public LoginTests()
@@ -30,7 +30,7 @@ public class LoginTests : TestWorld
 	string[] Accounts { get { return Directory.GetFiles(Path.Combine(dir, "combu", "users")); } }
 
 	[Fact]
-	public void L1_GuestRegistersOnFirstRunAuthenticatesLaterAndEntersLobby()
+	public void GuestRegistersOnFirstRunAuthenticatesLaterAndEntersLobby()
 	{
 		var relay = new PhotonRelay();
 		relay.Start(0);
@@ -66,7 +66,7 @@ public class LoginTests : TestWorld
 	}
 
 	[Fact]
-	public void L2_FacebookSignsInTheLinkedAccountAndCancelBringsButtonsBack()
+	public void FacebookSignsInTheLinkedAccountAndCancelBringsButtonsBack()
 	{
 		Environment.SetEnvironmentVariable("FB_USER_ID", "fb-777");
 		for (int run = 0; run < 2; run++)
@@ -86,7 +86,7 @@ public class LoginTests : TestWorld
 	}
 
 	[Fact]
-	public void L3_DisabledAccountShowsBanPanelWrongPasswordOnlyBringsButtonsBack()
+	public void DisabledAccountShowsBanPanelWrongPasswordOnlyBringsButtonsBack()
 	{
 		Open();
 		Run("call LoginManager UserLogin", "wait 0.2");
@@ -105,7 +105,7 @@ public class LoginTests : TestWorld
 	}
 
 	[Fact]
-	public void L4_LogoutEndsTheCombuSession()
+	public void LogoutEndsTheCombuSession()
 	{
 		Open();
 		Run("call LoginManager UserLogin", "wait 0.2");
@@ -119,7 +119,7 @@ public class LoginTests : TestWorld
 	[InlineData(null, false)]
 	[InlineData(-2.0, false)]
 	[InlineData(-0.5, true)]
-	public void L5_NewsCloseDayIsCheckedAtStart(double? closedDaysAgo, bool pressed)
+	public void NewsCloseDayIsCheckedAtStart(double? closedDaysAgo, bool pressed)
 	{
 		ApplicationModelMP.isPressDayCloseNews = !pressed;
 		Open(prepare: () =>

@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// The multiplayer table's jobs (M1–M10): this process is player A, logged in as a guest and
+/// The multiplayer table's jobs: this process is player A, logged in as a guest and
 /// joined from the lobby into HiloMP; player B is the test's own RelayClient, speaking the game's RPCs
 /// and properties. The round clock is moved with the relay's AdvanceClock.
 /// </summary>
@@ -138,7 +138,7 @@ public class MultiplayerTests : TestWorld
 	}
 
 	[Fact]
-	public void M1_FirstCreatesTheRoomAndSitsLaterJoinersSeeBufferedSeats()
+	public void FirstCreatesTheRoomAndSitsLaterJoinersSeeBufferedSeats()
 	{
 		Enter(1);
 		Assert.True(PhotonNetwork.isMasterClient);
@@ -155,7 +155,7 @@ public class MultiplayerTests : TestWorld
 	}
 
 	[Fact]
-	public void M2_BetsSharedMastersDiceSettleTheAccountAndLevelUp()
+	public void BetsSharedMastersDiceSettleTheAccountAndLevelUp()
 	{
 		JoinB(1, true); // B is master
 		Enter(1, user => user.experience = 99);
@@ -191,7 +191,7 @@ public class MultiplayerTests : TestWorld
 	}
 
 	[Fact]
-	public void M3_RepeatDoubleAndResetTheLastRoundsBets()
+	public void RepeatDoubleAndResetTheLastRoundsBets()
 	{
 		Enter(1);
 		At(3);
@@ -213,7 +213,7 @@ public class MultiplayerTests : TestWorld
 	}
 
 	[Fact]
-	public void M4_ChatEmotionAndWordartShowOnTheSendersSeatEverywhere()
+	public void ChatEmotionAndWordartShowOnTheSendersSeatEverywhere()
 	{
 		Enter(1);
 		JoinB(1, false);
@@ -231,7 +231,7 @@ public class MultiplayerTests : TestWorld
 	}
 
 	[Fact]
-	public void M5_ViewAPlayersInfoStandUpAndSitOnAFreeSeat()
+	public void ViewAPlayersInfoStandUpAndSitOnAFreeSeat()
 	{
 		Enter(1);
 		JoinB(1, false);
@@ -248,7 +248,7 @@ public class MultiplayerTests : TestWorld
 	}
 
 	[Fact]
-	public void M8_WhenTheMasterLeavesAnotherPlayerTakesOverTheRounds()
+	public void WhenTheMasterLeavesAnotherPlayerTakesOverTheRounds()
 	{
 		JoinB(1, true);
 		Enter(1);
@@ -271,7 +271,7 @@ public class MultiplayerTests : TestWorld
 	[InlineData("call GameManagerMP BackToMenu")]
 	[InlineData("key Escape")]
 	[InlineData("call GameManagerMP OnApplicationPause true")]
-	public void M9_LeavingFreesTheSeatAndLoadsTheLobby(string leave)
+	public void LeavingFreesTheSeatAndLoadsTheLobby(string leave)
 	{
 		Enter(1);
 		JoinB(1, false);
@@ -284,7 +284,7 @@ public class MultiplayerTests : TestWorld
 	}
 
 	[Fact]
-	public void M10_LeaderboardPrintsTheRankedScores()
+	public void LeaderboardPrintsTheRankedScores()
 	{
 		Enter(1);
 		GameManagerMP.instance.LeaderboardsPost(7);
@@ -343,7 +343,7 @@ public class MultiplayerTests : TestWorld
 	[Theory]
 	[InlineData(true, "Profit: LOSE -1,000")] // A moves B's winning bet off high: A pays its win
 	[InlineData(false, "Profit: WIN +1,000")] // B moves A's winning bet: A is still paid on its own field
-	public void M6_ShrugMovesABetAndSettlesTakerAndOwner(bool aShrugs, string profit)
+	public void ShrugMovesABetAndSettlesTakerAndOwner(bool aShrugs, string profit)
 	{
 		JoinB(21, true);
 		Enter(21);
@@ -383,7 +383,7 @@ public class MultiplayerTests : TestWorld
 	}
 
 	[Fact]
-	public void M6_CatchTakesOverABetAsItsBank()
+	public void CatchTakesOverABetAsItsBank()
 	{
 		JoinB(21, true);
 		Enter(21);
@@ -450,7 +450,7 @@ public class MultiplayerTests : TestWorld
 	[InlineData(50000L, "You win / 50,000 chips and 5 points", 50000, 1)]
 	[InlineData(100000L, "You win / 25,000 chips", 25000, 0)] // a tie with A splits the reward
 	[InlineData(150000L, "You lose", 0, 0)]
-	public void M7_ChallengeStartsWhenFullPlaysTenRoundsAndRewardsTheBest(long bChips, string result, int reward, int wins)
+	public void ChallengeStartsWhenFullPlaysTenRoundsAndRewardsTheBest(long bChips, string result, int reward, int wins)
 	{
 		Enter(11);
 		Assert.Contains("WaitingRoomTitle: Waiting for players (1/3)\n", Show());

@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The Slot scene's jobs (S1–S3) as a player runs them, and the rules they rest on.</summary>
+/// <summary>The Slot scene's jobs as a player runs them, and the rules they rest on.</summary>
 public class SlotTests : TestWorld
 {
 	/// <summary>A new start of the game: fresh engine, the Slot scene (PlayerPrefs kept in this test's file).</summary>
@@ -29,7 +29,7 @@ public class SlotTests : TestWorld
 	}
 
 	[Fact]
-	public void S1_DailyRewardAddsKeptCoinsAtOnceThenShowsMessage()
+	public void DailyRewardAddsKeptCoinsAtOnceThenShowsMessage()
 	{
 		Open();
 		Run("call DailyRewardController GetReward", "wait 1.4");
@@ -68,7 +68,7 @@ public class SlotTests : TestWorld
 	}
 
 	[Fact]
-	public void S2_PopupsOpenAndBigWinShowsItsMessage()
+	public void PopupsOpenAndBigWinShowsItsMessage()
 	{
 		Open();
 		Run("call SlotGuiController ShowMainMenu", "call SlotGuiController ShowSettings", "call SlotGuiController ShowShop",
@@ -125,7 +125,7 @@ public class SlotTests : TestWorld
 	}
 
 	[Fact]
-	public void S3_SceneLoadLoadsTheSceneOfThatBuildIndex()
+	public void SceneLoadLoadsTheSceneOfThatBuildIndex()
 	{
 		Open();
 		Run("call LobbyController SceneLoad 2", "wait 0.1");
