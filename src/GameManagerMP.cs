@@ -107,7 +107,7 @@ public class GameManagerMP: MonoBehaviour
 	private const string WinChallenge3Key = "WinChallenge3";
 	bool isRandomDice = false, isPauseGame = false;
 	bool isStopGetPlayerInput = false;
-	bool isRecallRooundNow = false;
+	bool isRecallRoundNow = false;
 	bool isLevelUp = false;
 	int levelUpBonus = 0; // what CustomDataPost paid, shown by CustomDataLoad
 	public GameObject pnAlertCheaterGO;
@@ -471,7 +471,7 @@ public class GameManagerMP: MonoBehaviour
 		kratipScript.kratipObj.transform.localScale = new Vector3(1.02f, 1.02f, 1.02f);
 		if (isSit == true)
 		{
-			bool isPayedInShrugMode = false;
+			bool isPaidInShrugMode = false;
 			if (gameMode == GameMode.Shrug)
 			{
 				long localPid = CombuManager.localUser.idLong;
@@ -479,12 +479,12 @@ public class GameManagerMP: MonoBehaviour
 				bool isInCatchList = catchList.Exists(c => c.playerIdShrug == localPid);
 				if (isInShrugList || isInCatchList)
 				{
-					isPayedInShrugMode = true;
+					isPaidInShrugMode = true;
 				}
 			}
-			if (totalPayChips > 0 || isPayedInShrugMode == true)
+			if (totalPayChips > 0 || isPaidInShrugMode == true)
 			{
-				if (boardScript.profitChips > (ObscuredInt)0)
+				if (boardScript.profitChips > 0)
 				{
 					txtProfit.text = winString + boardScript.profitChips.ToString("N0");
 					txtProfit.color = Color.green;
@@ -494,7 +494,7 @@ public class GameManagerMP: MonoBehaviour
 						SoundManager.instance.PlaySingle(audioWin);
 					}
 				}
-				else if (boardScript.profitChips < (ObscuredInt)0)
+				else if (boardScript.profitChips < 0)
 				{
 					txtProfit.text = loseString + ((boardScript.profitChips * -1).ToString("N0"));
 					txtProfit.color = Color.red;
@@ -510,17 +510,17 @@ public class GameManagerMP: MonoBehaviour
 
 			if (isChallenge == false)
 			{
-				ownPlayer.chips += (ObscuredInt)boardScript.winChips;
+				ownPlayer.chips += boardScript.winChips;
 				playerScript.ownPlayerSlot.txtPChips.text = ownPlayer.chips.ToString("N0");
 				txtPlayerCoin.text = ownPlayer.chips.ToString("N0");
 			}
 			else // For Challenge
 			{
-				chlChips += (ObscuredInt)boardScript.winChips;
+				chlChips += boardScript.winChips;
 				playerScript.ownPlayerSlot.txtPChips.text = chlChips.ToString("N0");
 				txtPlayerCoin.text = chlChips.ToString("N0");
 			}
-			if (totalPayChips > 0 || isPayedInShrugMode == true)
+			if (totalPayChips > 0 || isPaidInShrugMode == true)
 			{
 				if (isChallenge == false)
 				{
@@ -534,10 +534,10 @@ public class GameManagerMP: MonoBehaviour
 				}
 
 				// Save Score to Custom Data (Use m_PhotonView for send to update on all client too.)
-				ObscuredInt score = (ObscuredInt)LevelManager.CalculateScore((int)boardScript.profitChips);
+				ObscuredInt score = LevelManager.CalculateScore(boardScript.profitChips);
 				if (isChallenge == false)
 				{
-					CustomDataPost((int)boardScript.profitChips, score);
+					CustomDataPost(boardScript.profitChips, score);
 				}
 				else
 				{
@@ -580,7 +580,7 @@ public class GameManagerMP: MonoBehaviour
 		{
 			return;
 		}
-		ownPlayer.chips += (ObscuredInt)totalPayChips;
+		ownPlayer.chips += totalPayChips;
 		txtPlayerCoin.text = ownPlayer.chips.ToString("N0");
 		boardScript.ClearChipsFromChannel();
 		totalPayChips = 0;
@@ -695,18 +695,15 @@ public class GameManagerMP: MonoBehaviour
 				Vector3 localRotation = kratipScript.kratipObj.transform.localEulerAngles;
 				if (localRotation.z < 30 && shakeDirection == 1)
 				{
-					Vector3 rotationPlus = new Vector3(localRotation.x, localRotation.y, localRotation.z + (rollingSpeed * Time.deltaTime));
-					kratipScript.kratipObj.transform.localEulerAngles = rotationPlus;
+					kratipScript.kratipObj.transform.localEulerAngles = new Vector3(localRotation.x, localRotation.y, localRotation.z + (rollingSpeed * Time.deltaTime));
 				}
 				else if (localRotation.z < 30 && shakeDirection == -1)
 				{
-					Vector3 rotationMinus = new Vector3(localRotation.x, localRotation.y, localRotation.z - (rollingSpeed * Time.deltaTime));
-					kratipScript.kratipObj.transform.localEulerAngles = rotationMinus;
+					kratipScript.kratipObj.transform.localEulerAngles = new Vector3(localRotation.x, localRotation.y, localRotation.z - (rollingSpeed * Time.deltaTime));
 				}
 				else
 				{
-					Vector3 rotationZero = new Vector3(localRotation.x, localRotation.y, 29.9f);
-					kratipScript.kratipObj.transform.localEulerAngles = rotationZero;
+					kratipScript.kratipObj.transform.localEulerAngles = new Vector3(localRotation.x, localRotation.y, 29.9f);
 					shakeDirection = shakeDirection * -1;
 				}
 			}
@@ -746,8 +743,7 @@ public class GameManagerMP: MonoBehaviour
 
 		if (intTimer > 5 && isManual == false)
 		{
-			string strTimeDisplay = (intTimer - 5).ToString();
-			txtTimer.text = strTimeDisplay;
+			txtTimer.text = (intTimer - 5).ToString();
 		}
 		else
 		{
@@ -915,9 +911,9 @@ public class GameManagerMP: MonoBehaviour
 			{
 				return;
 			}
-			chlChips -= (ObscuredLong)chips;
+			chlChips -= chips;
 		}
-		ownPlayer.chips -= (ObscuredLong)chips;
+		ownPlayer.chips -= chips;
 
 		if (isChallenge == false)
 		{
@@ -1108,7 +1104,7 @@ public class GameManagerMP: MonoBehaviour
 		{
 			Debug.Log("Clicked");
 			Vector2 clickPosition = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-			Vector2 worldPos = (Vector2)Camera.main.ScreenToWorldPoint(clickPosition);
+			Vector2 worldPos = Camera.main.ScreenToWorldPoint(clickPosition);
 			if (worldPos.x > minX && worldPos.x < maxX && worldPos.y > minY && worldPos.y < maxY)
 			{
 
@@ -1609,8 +1605,7 @@ public class GameManagerMP: MonoBehaviour
 
 	public int FindChipIndexById(int id)
 	{
-		int index = Array.FindIndex(myChips, c => c.id == id);
-		return index;
+		return Array.FindIndex(myChips, c => c.id == id);
 	}
 
 	public int FindChipIdByValue(long val)
@@ -1974,8 +1969,8 @@ public class GameManagerMP: MonoBehaviour
 		string playerName = playerScript.players[findSlotIndex].txtPName.text;
 		Sprite playerAvatar = playerScript.players[findSlotIndex].imgPlayer.GetComponent<SpriteRenderer>().sprite;
 		int findChannelIndex = boardScript.findChannelIndexById(cid);
-		int findXmulty = (int)boardScript.channelBoard[findChannelIndex].xMultiply;
-		ChannelPay cpay = new ChannelPay(0, actionPid, playerAvatar, playerName, cid, amount, findXmulty, false, 0, pidOrigin, cidOrigin, null, false);
+		int xMulti = boardScript.channelBoard[findChannelIndex].xMultiply;
+		ChannelPay cpay = new ChannelPay(0, actionPid, playerAvatar, playerName, cid, amount, xMulti, false, 0, pidOrigin, cidOrigin, null, false);
 		UpdatePayList(true, cpay, false, false);
 	}
 
@@ -2140,11 +2135,11 @@ public class GameManagerMP: MonoBehaviour
 		else
 		{
 			// This means the host has not yet initialised stuffs so let's re-schedule calling this.
-			if (isRecallRooundNow == true)
+			if (isRecallRoundNow == true)
 			{
 				return;
 			}
-			isRecallRooundNow = true;
+			isRecallRoundNow = true;
 			Invoke("GetRoundNow", 1f);
 		}
 	}
@@ -2277,8 +2272,7 @@ public class GameManagerMP: MonoBehaviour
 			playerScript.UpdatePlayerLevel(playerSlotId, experience);
 			m_PhotonView.RPC("UpdatePlayerLevel", PhotonTargets.Others, playerSlotId, experience);
 
-			int levelBonus = levelUpBonus;
-			playerScript.ShowLevelUpBonus(levelBonus);
+			playerScript.ShowLevelUpBonus(levelUpBonus);
 			isLevelUp = false;
 		}
 		ownPlayer = playerScript.ownPlayer;
@@ -2306,12 +2300,12 @@ public class GameManagerMP: MonoBehaviour
 		{
 			setCustomProp[FbIdKey] = "";
 		}
-		setCustomProp[WinRank1Key] = (int)ObscuredInt.Decrypt(localUser.winrank1, DataManager.actChipsKey2);
-		setCustomProp[WinRank2Key] = (int)ObscuredInt.Decrypt(localUser.winrank2, DataManager.actChipsKey2);
-		setCustomProp[WinRank3Key] = (int)ObscuredInt.Decrypt(localUser.winrank3, DataManager.actChipsKey2);
-		setCustomProp[WinChallenge1Key] = (int)ObscuredInt.Decrypt(localUser.winchallenge1, DataManager.actChipsKey2);
-		setCustomProp[WinChallenge2Key] = (int)ObscuredInt.Decrypt(localUser.winchallenge2, DataManager.actChipsKey2);
-		setCustomProp[WinChallenge3Key] = (int)ObscuredInt.Decrypt(localUser.winchallenge3, DataManager.actChipsKey2);
+		setCustomProp[WinRank1Key] = ObscuredInt.Decrypt(localUser.winrank1, DataManager.actChipsKey2);
+		setCustomProp[WinRank2Key] = ObscuredInt.Decrypt(localUser.winrank2, DataManager.actChipsKey2);
+		setCustomProp[WinRank3Key] = ObscuredInt.Decrypt(localUser.winrank3, DataManager.actChipsKey2);
+		setCustomProp[WinChallenge1Key] = ObscuredInt.Decrypt(localUser.winchallenge1, DataManager.actChipsKey2);
+		setCustomProp[WinChallenge2Key] = ObscuredInt.Decrypt(localUser.winchallenge2, DataManager.actChipsKey2);
+		setCustomProp[WinChallenge3Key] = ObscuredInt.Decrypt(localUser.winchallenge3, DataManager.actChipsKey2);
 		PhotonNetwork.player.SetCustomProperties(setCustomProp);
 	}
 
@@ -2324,14 +2318,14 @@ public class GameManagerMP: MonoBehaviour
 		{
 			long oldExp = user.experience;
 			long newExp = user.experience + score;
-			ObscuredInt levelBonus = (ObscuredInt)CheckLevelBonus(oldExp, newExp);
+			ObscuredInt levelBonus = CheckLevelBonus(oldExp, newExp);
 			if ((int)levelBonus > 0)
 			{
 				ObscuredLong actChips = ObscuredLong.Decrypt(user.chips, DataManager.actChipsKey);
 				actChips += (profit + (int)levelBonus);
 				user.chips = ObscuredLong.Encrypt(actChips, DataManager.actChipsKey);
 				isLevelUp = true;
-				levelUpBonus = (int)levelBonus;
+				levelUpBonus = levelBonus;
 			}
 			else
 			{
@@ -2349,7 +2343,7 @@ public class GameManagerMP: MonoBehaviour
 			user.chips = ObscuredLong.Encrypt(actChips, DataManager.actChipsKey);
 		}
 
-		user.Update(new Action<bool, string>((bool success, string error) =>
+		user.Update((bool success, string error) =>
 		{
 			if (success)
 			{
@@ -2361,7 +2355,7 @@ public class GameManagerMP: MonoBehaviour
 				Debug.Log("Post Fail : " + error);
 				isLevelUp = false;
 			}
-		}));
+		});
 	}
 
 	public IEnumerator GetPlayersData()
@@ -2381,8 +2375,7 @@ public class GameManagerMP: MonoBehaviour
 					PlayerMP player = new PlayerMP();
 					player.id = Int64.Parse(playerList[i].NickName);
 					player.name = (string)pCustomProp[NameKey];
-					ObscuredLong chips = (ObscuredLong)(long)pCustomProp[ChipKey];
-					player.chips = chips;
+					player.chips = (long)pCustomProp[ChipKey];
 					player.diamonds = (int)pCustomProp[DiamondKey];
 					player.playCount = (int)pCustomProp[PlaycountKey];
 					player.winCount = (int)pCustomProp[WincountKey];
@@ -2424,8 +2417,7 @@ public class GameManagerMP: MonoBehaviour
 				PlayerMP player = new PlayerMP();
 				player.id = Int64.Parse(playerList[i].NickName);
 				player.name = (string)pCustomProp[NameKey];
-				ObscuredLong chips = (ObscuredLong)(long)pCustomProp[ChipKey];
-				player.chips = chips;
+				player.chips = (long)pCustomProp[ChipKey];
 				player.diamonds = (int)pCustomProp[DiamondKey];
 				player.playCount = (int)pCustomProp[PlaycountKey];
 				player.winCount = (int)pCustomProp[WincountKey];
@@ -2698,15 +2690,15 @@ public class GameManagerMP: MonoBehaviour
 		}
 		if (ApplicationModelMP.roomType == 11)
 		{
-			CustomDataPost((int)DataManager.feeChallenge1, 0);
+			CustomDataPost(DataManager.feeChallenge1, 0);
 		}
 		else if (ApplicationModelMP.roomType == 12)
 		{
-			CustomDataPost((int)DataManager.feeChallenge2, 0);
+			CustomDataPost(DataManager.feeChallenge2, 0);
 		}
 		else if (ApplicationModelMP.roomType == 13)
 		{
-			CustomDataPost((int)DataManager.feeChallenge3, 0);
+			CustomDataPost(DataManager.feeChallenge3, 0);
 		}
 	}
 
@@ -2720,7 +2712,7 @@ public class GameManagerMP: MonoBehaviour
 		{
 			if (playerList[i] == PhotonNetwork.player)
 			{
-				ObscuredInt sid = (ObscuredInt)(slotNo[i] + 1);
+				ObscuredInt sid = slotNo[i] + 1;
 				ObscuredLong myPid = Int64.Parse(PhotonNetwork.player.NickName);
 				if (!playerScript.IsSlotAvaliable(sid))
 				{
@@ -2757,61 +2749,61 @@ public class GameManagerMP: MonoBehaviour
 		int i;
 		for (i = 0; i < playerNum; i++)
 		{
-			ObscuredLong badge = (ObscuredLong)(long)playerList[i].CustomProperties[ChipKey];
-			if (badge > maxChips)
+			ObscuredLong playerChips = (long)playerList[i].CustomProperties[ChipKey];
+			if (playerChips > maxChips)
 			{
-				maxChips = badge;
+				maxChips = playerChips;
 			}
 		}
 		ObscuredInt totalWinners = 0;
 		for (i = 0; i < playerNum; i++)
 		{
-			if ((ObscuredLong)(long)playerList[i].CustomProperties[ChipKey] == maxChips)
+			if ((long)playerList[i].CustomProperties[ChipKey] == maxChips)
 			{
 				totalWinners++;
 			}
 		}
-		ObscuredLong badgeMe = (ObscuredLong)(long)PhotonNetwork.player.CustomProperties[ChipKey];
-		if (totalWinners == 1 && badgeMe == maxChips)
+		ObscuredLong ownChips = (long)PhotonNetwork.player.CustomProperties[ChipKey];
+		if (totalWinners == 1 && ownChips == maxChips)
 		{
 			if (ApplicationModelMP.roomType == 11)
 			{
 				txtCHDetail.text = textChallengeResult[0] + System.Environment.NewLine + DataManager.rewardChallenge1[0].ToString("N0") + textChallengeResult[1] + textChallengeResult[2];
-				GiveChallengeReward((int)DataManager.rewardChallenge1[0], true);
-				LeaderboardsPost((int)DataManager.rewardChallenge1[1]);
+				GiveChallengeReward(DataManager.rewardChallenge1[0], true);
+				LeaderboardsPost(DataManager.rewardChallenge1[1]);
 			}
 			else if (ApplicationModelMP.roomType == 12)
 			{
 				txtCHDetail.text = textChallengeResult[0] + System.Environment.NewLine + DataManager.rewardChallenge2[0].ToString("N0") + textChallengeResult[1] + textChallengeResult[3];
-				GiveChallengeReward((int)DataManager.rewardChallenge2[0], true);
-				LeaderboardsPost((int)DataManager.rewardChallenge2[1]);
+				GiveChallengeReward(DataManager.rewardChallenge2[0], true);
+				LeaderboardsPost(DataManager.rewardChallenge2[1]);
 			}
 			else if (ApplicationModelMP.roomType == 13)
 			{
 				txtCHDetail.text = textChallengeResult[0] + System.Environment.NewLine + DataManager.rewardChallenge3[0].ToString("N0") + textChallengeResult[1] + textChallengeResult[4];
-				GiveChallengeReward((int)DataManager.rewardChallenge3[0], true);
-				LeaderboardsPost((int)DataManager.rewardChallenge3[1]);
+				GiveChallengeReward(DataManager.rewardChallenge3[0], true);
+				LeaderboardsPost(DataManager.rewardChallenge3[1]);
 			}
 		}
-		else if (totalWinners > 1 && badgeMe == maxChips)
+		else if (totalWinners > 1 && ownChips == maxChips)
 		{
 			if (ApplicationModelMP.roomType == 11)
 			{
-				ObscuredInt rewardChip = (ObscuredInt)((int)DataManager.rewardChallenge1[0] / totalWinners);
+				ObscuredInt rewardChip = (int)DataManager.rewardChallenge1[0] / totalWinners;
 				rewardChip -= (rewardChip % 1000);
 				txtCHDetail.text = textChallengeResult[0] + System.Environment.NewLine + rewardChip.ToString("N0") + textChallengeResult[1];
 				GiveChallengeReward(rewardChip, false);
 			}
 			else if (ApplicationModelMP.roomType == 12)
 			{
-				ObscuredInt rewardChip = (ObscuredInt)((int)DataManager.rewardChallenge2[0] / totalWinners);
+				ObscuredInt rewardChip = (int)DataManager.rewardChallenge2[0] / totalWinners;
 				rewardChip -= (rewardChip % 1000);
 				txtCHDetail.text = textChallengeResult[0] + System.Environment.NewLine + rewardChip.ToString("N0") + textChallengeResult[1];
 				GiveChallengeReward(rewardChip, false);
 			}
 			else if (ApplicationModelMP.roomType == 13)
 			{
-				ObscuredInt rewardChip = (ObscuredInt)((int)DataManager.rewardChallenge3[0] / totalWinners);
+				ObscuredInt rewardChip = (int)DataManager.rewardChallenge3[0] / totalWinners;
 				rewardChip -= (rewardChip % 1000);
 				txtCHDetail.text = textChallengeResult[0] + System.Environment.NewLine + rewardChip.ToString("N0") + textChallengeResult[1];
 				GiveChallengeReward(rewardChip, false);
@@ -2833,39 +2825,39 @@ public class GameManagerMP: MonoBehaviour
 		{
 			if (ApplicationModelMP.roomType == 11)
 			{
-				ObscuredInt wincount = (ObscuredInt)ObscuredInt.Decrypt(user.winchallenge1, DataManager.actChipsKey2);
+				ObscuredInt wincount = ObscuredInt.Decrypt(user.winchallenge1, DataManager.actChipsKey2);
 				wincount += 1;
 				user.winchallenge1 = ObscuredInt.Encrypt(wincount, DataManager.actChipsKey2);
 			}
 			else if (ApplicationModelMP.roomType == 12)
 			{
-				ObscuredInt wincount = (ObscuredInt)ObscuredInt.Decrypt(user.winchallenge2, DataManager.actChipsKey2);
+				ObscuredInt wincount = ObscuredInt.Decrypt(user.winchallenge2, DataManager.actChipsKey2);
 				wincount += 1;
 				user.winchallenge2 = ObscuredInt.Encrypt(wincount, DataManager.actChipsKey2);
 			}
 			else if (ApplicationModelMP.roomType == 13)
 			{
-				ObscuredInt wincount = (ObscuredInt)ObscuredInt.Decrypt(user.winchallenge3, DataManager.actChipsKey2);
+				ObscuredInt wincount = ObscuredInt.Decrypt(user.winchallenge3, DataManager.actChipsKey2);
 				wincount += 1;
 				user.winchallenge3 = ObscuredInt.Encrypt(wincount, DataManager.actChipsKey2);
 			}
 		}
 		actChips += rChips;
-		string temp = txtCHDetail.text;
+		string detailText = txtCHDetail.text;
 		txtCHDetail.text = "Loading...";
 		user.chips = ObscuredLong.Encrypt(actChips, DataManager.actChipsKey);
-		user.Update(new Action<bool, string>((bool success, string error) =>
+		user.Update((bool success, string error) =>
 		{
 			if (success)
 			{
-				txtCHDetail.text = temp;
+				txtCHDetail.text = detailText;
 				CustomDataLoad();
 			}
 			else
 			{
-				txtCHDetail.text = temp;
+				txtCHDetail.text = detailText;
 			}
-		}));
+		});
 	}
 
 	public void GetPlayersDataChallenge()
@@ -2885,8 +2877,7 @@ public class GameManagerMP: MonoBehaviour
 					PlayerMP player = new PlayerMP();
 					player.id = Int64.Parse(playerList[i].NickName);
 					player.name = (string)pCustomProp[NameKey];
-					ObscuredLong chips = (ObscuredLong)(long)pCustomProp[ChipKey];
-					player.chips = chips;
+					player.chips = (long)pCustomProp[ChipKey];
 					player.diamonds = (int)pCustomProp[DiamondKey];
 					player.playCount = (int)pCustomProp[PlaycountKey];
 					player.winCount = (int)pCustomProp[WincountKey];
@@ -3086,7 +3077,7 @@ public class GameManagerMP: MonoBehaviour
 	bool CheckEnoughChipShrug(ChannelPay cPay)
 	{
 		bool isEnough = true;
-		ObscuredInt totalResChips = (ObscuredInt)shrugedOrCatchedChips + CalculateReserveChip(cPay.channelId, cPay.amount, cPay.xMultiply);
+		ObscuredInt totalResChips = shrugedOrCatchedChips + CalculateReserveChip(cPay.channelId, cPay.amount, cPay.xMultiply);
 		if (ownPlayer.chips >= totalResChips)
 		{
 			isEnough = true;
@@ -3101,7 +3092,7 @@ public class GameManagerMP: MonoBehaviour
 	int CalculateReserveChip(int cid, int amount, int xMultiply)
 	{
 		int resChips = 0;
-		if ((cid > 0) & (cid < 7))
+		if ((cid > 0) && (cid < 7))
 		{
 			resChips = (amount * xMultiply) * 3; // 3 times of amount
 		}
@@ -3272,13 +3263,13 @@ public class GameManagerMP: MonoBehaviour
 
 		if (isSelect == true && cPay.isSelect == false)
 		{
-			shrugedOrCatchedChips = (ObscuredInt)shrugedOrCatchedChips + CalculateReserveChip(cPay.channelId, cPay.amount, cPay.xMultiply);
+			shrugedOrCatchedChips = shrugedOrCatchedChips + CalculateReserveChip(cPay.channelId, cPay.amount, cPay.xMultiply);
 			m_PhotonView.RPC("UpdatePayListStatusMP", PhotonTargets.All, cpayid, isNewCPayId, localPid, isSelect,
 			cPay.playerId, cPay.channelId, (int)cPay.amount, cPay.playerIdOrigin, cPay.channelIdOrigin);
 		}
 		else if (isSelect == false && cPay.isSelect == true)
 		{
-			shrugedOrCatchedChips = (ObscuredInt)shrugedOrCatchedChips - CalculateReserveChip(cPay.channelId, cPay.amount, cPay.xMultiply);
+			shrugedOrCatchedChips = shrugedOrCatchedChips - CalculateReserveChip(cPay.channelId, cPay.amount, cPay.xMultiply);
 			m_PhotonView.RPC("UpdatePayListStatusMP", PhotonTargets.All, cpayid, isNewCPayId, localPid, isSelect,
 			cPay.playerId, cPay.channelId, (int)cPay.amount, cPay.playerIdOrigin, cPay.channelIdOrigin);
 		}
@@ -3305,12 +3296,12 @@ public class GameManagerMP: MonoBehaviour
 			{
 				if (cPay.shrugedList == null || cPay.shrugedList.Count <= 0)
 				{
-					boardScript.RemoveChipsFromChannel(cPay.channelId, (int)cPay.amount);
+					boardScript.RemoveChipsFromChannel(cPay.channelId, cPay.amount);
 				}
 			}
-			boardScript.RemoveChipsFromChannelMP(cPay.channelId, (int)cPay.amount);
-			int findSlotIndex = playerScript.FindPlayerSlotByPId(cPay.playerIdOrigin).id;
-			boardScript.AddChipsToChannelMP(cidTo, (int)cPay.amount, findSlotIndex, false);
+			boardScript.RemoveChipsFromChannelMP(cPay.channelId, cPay.amount);
+			int sid = playerScript.FindPlayerSlotByPId(cPay.playerIdOrigin).id;
+			boardScript.AddChipsToChannelMP(cidTo, cPay.amount, sid, false);
 
 			Debug.Log("ChannelPay Id : " + cPay.id);
 			ChannelPay cpay = payList.Find(p => p.id == cPay.id);
@@ -3359,10 +3350,10 @@ public class GameManagerMP: MonoBehaviour
 			{
 				if (cPay.shrugedList == null || cPay.shrugedList.Count <= 0)
 				{
-					boardScript.RemoveChipsFromChannel(cPay.channelId, (int)cPay.amount);
+					boardScript.RemoveChipsFromChannel(cPay.channelId, cPay.amount);
 				}
 			}
-			boardScript.RemoveChipsFromChannelMP(cPay.channelId, (int)cPay.amount);
+			boardScript.RemoveChipsFromChannelMP(cPay.channelId, cPay.amount);
 
 			ChannelPay cpay = payList.Find(p => p.id == cPay.id);
 			if (cpay != null)
@@ -3401,10 +3392,10 @@ public class GameManagerMP: MonoBehaviour
 				{
 					if (cPay.shrugedList == null || cPay.shrugedList.Count <= 0)
 					{
-						boardScript.RemoveChipsFromChannel(cPay.channelId, (int)cPay.amount);
+						boardScript.RemoveChipsFromChannel(cPay.channelId, cPay.amount);
 					}
 				}
-				boardScript.RemoveChipsFromChannelMP(cPay.channelId, (int)cPay.amount);
+				boardScript.RemoveChipsFromChannelMP(cPay.channelId, cPay.amount);
 				bool isCatchedChannel = false;
 				cpay.playerId = ownPid;
 				cpay.channelId = cidFrom;
@@ -3424,19 +3415,19 @@ public class GameManagerMP: MonoBehaviour
 					// Without Shrug Fee
 					if (localPid == newCPay.playerIdOrigin)
 					{
-						boardScript.AddChipsToChannel(cidFrom, (int)cPay.amount);
+						boardScript.AddChipsToChannel(cidFrom, cPay.amount);
 					}
 					isCatchedChannel = true;
 				}
-				int findSlotIndex = playerScript.FindPlayerSlotByPId(cPay.playerIdOrigin).id;
-				boardScript.AddChipsToChannelMP(cidFrom, (int)cPay.amount, findSlotIndex, isCatchedChannel);
+				int sid = playerScript.FindPlayerSlotByPId(cPay.playerIdOrigin).id;
+				boardScript.AddChipsToChannelMP(cidFrom, cPay.amount, sid, isCatchedChannel);
 			}
 			Debug.Log("ChannelPay After Remove ShrugList Count: " + cPay.shrugedList.Count);
 		}
 		else
 		{
-			int findSlotIndex = playerScript.FindPlayerSlotByPId(cPay.playerIdOrigin).id;
-			boardScript.AddChipsToChannelMP(cidFrom, (int)cPay.amount, findSlotIndex, false);
+			int sid = playerScript.FindPlayerSlotByPId(cPay.playerIdOrigin).id;
+			boardScript.AddChipsToChannelMP(cidFrom, cPay.amount, sid, false);
 
 			ChannelPay cpay = payList.Find(p => p.id == cPay.id);
 			if (cpay != null)
@@ -3454,7 +3445,7 @@ public class GameManagerMP: MonoBehaviour
 
 					if (localPid == newCPay.playerIdOrigin)
 					{
-						boardScript.AddChipsToChannel(cidFrom, (int)cPay.amount);
+						boardScript.AddChipsToChannel(cidFrom, cPay.amount);
 					}
 				}
 			}
@@ -3673,7 +3664,7 @@ public class GameManagerMP: MonoBehaviour
 			int i;
 			for (i = 0; i < listCount; i++)
 			{
-				tempCid = cPayListTemp[i].channelId; tempAmount = (int)cPayListTemp[i].amount;
+				tempCid = cPayListTemp[i].channelId; tempAmount = cPayListTemp[i].amount;
 				bool isOwnOrTarget = false;
 				if (localPid == cPayListTemp[i].playerId || localPid == aPid)
 				{
@@ -3703,8 +3694,8 @@ public class GameManagerMP: MonoBehaviour
 			}
 
 			// Show Effect
-			int findSlotIndex = playerScript.FindPlayerSlotByPId(aPid).id;
-			boardScript.PayChipShrugEffect(tempCid, cidTo, tempAmount, findSlotIndex, false, true);
+			int sid = playerScript.FindPlayerSlotByPId(aPid).id;
+			boardScript.PayChipShrugEffect(tempCid, cidTo, tempAmount, sid, false, true);
 
 		}
 		else // Catch
@@ -3714,7 +3705,7 @@ public class GameManagerMP: MonoBehaviour
 			int i;
 			for (i = 0; i < listCount; i++)
 			{
-				tempCid = cPayListTemp[i].channelId; tempAmount = (int)cPayListTemp[i].amount;
+				tempCid = cPayListTemp[i].channelId; tempAmount = cPayListTemp[i].amount;
 				bool isOwnOrTarget = false;
 				if (localPid == cPayListTemp[i].playerId || localPid == aPid)
 				{
@@ -3743,8 +3734,8 @@ public class GameManagerMP: MonoBehaviour
 			}
 
 			// Show Effect
-			int findSlotIndex = playerScript.FindPlayerSlotByPId(aPid).id;
-			boardScript.PayChipShrugEffect(tempCid, 0, tempAmount, findSlotIndex, false, false);
+			int sid = playerScript.FindPlayerSlotByPId(aPid).id;
+			boardScript.PayChipShrugEffect(tempCid, 0, tempAmount, sid, false, false);
 		}
 	}
 
@@ -3772,8 +3763,8 @@ public class GameManagerMP: MonoBehaviour
 						List<ChannelShrug> shrugListTemp = new List<ChannelShrug>();
 						int listSize = payListTemp[i].shrugedList.Count;
 						int index = payListTemp[i].shrugedList.FindIndex(s => s.playerIdShrug == aPid);
-						long tempOwn = payListTemp[i].shrugedList[index].playerIdOwn;
-						int cidTemp = payListTemp[i].shrugedList[index].channelIdFrom;
+						long pidOwn = payListTemp[i].shrugedList[index].playerIdOwn;
+						int cidFrom = payListTemp[i].shrugedList[index].channelIdFrom;
 						int j;
 						for (j = index; j < listSize; j++)
 						{
@@ -3787,7 +3778,7 @@ public class GameManagerMP: MonoBehaviour
 							ChannelShrug cCatch = catchList.Find(c => c.channelPayId == payListTemp[i].id);
 							catchList.Remove(cCatch);
 						}
-						RemoveShrugOrCatch(tempOwn, payListTemp[i], isShrug, cidTemp);
+						RemoveShrugOrCatch(pidOwn, payListTemp[i], isShrug, cidFrom);
 					}
 				}
 				else
@@ -3822,8 +3813,8 @@ public class GameManagerMP: MonoBehaviour
 						RemoveShrugOrCatch(cPay.playerId, cPay, isShrug, cPay.channelId);
 						if (catchList[i].playerIdShrug == localPid)
 						{
-							int xMulti = (int)boardScript.findChannelById(catchList[i].channelIdFrom).xMultiply;
-							shrugedOrCatchedChips = (ObscuredInt)shrugedOrCatchedChips - CalculateReserveChip(catchList[i].channelIdFrom, (int)catchList[i].amount, xMulti);
+							int xMulti = boardScript.findChannelById(catchList[i].channelIdFrom).xMultiply;
+							shrugedOrCatchedChips = shrugedOrCatchedChips - CalculateReserveChip(catchList[i].channelIdFrom, catchList[i].amount, xMulti);
 						}
 					}
 
@@ -3854,7 +3845,7 @@ public class GameManagerMP: MonoBehaviour
 				{
 					if (cPay.playerIdSelect == localPid)
 					{
-						shrugedOrCatchedChips = (ObscuredInt)shrugedOrCatchedChips - CalculateReserveChip(cPay.channelId, (int)cPay.amount, cPay.xMultiply);
+						shrugedOrCatchedChips = shrugedOrCatchedChips - CalculateReserveChip(cPay.channelId, cPay.amount, cPay.xMultiply);
 					}
 					selectedListTemp.Add(cPay);
 				}
@@ -3887,8 +3878,8 @@ public class GameManagerMP: MonoBehaviour
 				catchListTemp.Add(catchList[i]);
 				if (catchList[i].playerIdShrug == localPid)
 				{
-					int xMulti = (int)boardScript.findChannelById(catchList[i].channelIdFrom).xMultiply;
-					shrugedOrCatchedChips = (ObscuredInt)shrugedOrCatchedChips - CalculateReserveChip(catchList[i].channelIdFrom, (int)catchList[i].amount, xMulti);
+					int xMulti = boardScript.findChannelById(catchList[i].channelIdFrom).xMultiply;
+					shrugedOrCatchedChips = shrugedOrCatchedChips - CalculateReserveChip(catchList[i].channelIdFrom, catchList[i].amount, xMulti);
 				}
 			}
 		}
@@ -3914,17 +3905,17 @@ public class GameManagerMP: MonoBehaviour
 					{
 						if (cPay.shrugedList == null || cPay.shrugedList.Count <= 0)
 						{
-							boardScript.RemoveChipsFromChannel(cPay.channelId, (int)cPay.amount);
+							boardScript.RemoveChipsFromChannel(cPay.channelId, cPay.amount);
 						}
 					}
-					boardScript.RemoveChipsFromChannelMP(cPay.channelId, (int)cPay.amount);
+					boardScript.RemoveChipsFromChannelMP(cPay.channelId, cPay.amount);
 					payList.Remove(cPay);
 				}
 				shrugListTemp.Add(shrugList[j]);
 				if (shrugList[j].playerIdShrug == localPid)
 				{
-					int xMulti = (int)boardScript.findChannelById(shrugList[j].channelIdFrom).xMultiply;
-					shrugedOrCatchedChips = (ObscuredInt)shrugedOrCatchedChips - CalculateReserveChip(shrugList[j].channelIdFrom, (int)shrugList[j].amount, xMulti);
+					int xMulti = boardScript.findChannelById(shrugList[j].channelIdFrom).xMultiply;
+					shrugedOrCatchedChips = shrugedOrCatchedChips - CalculateReserveChip(shrugList[j].channelIdFrom, shrugList[j].amount, xMulti);
 				}
 			}
 		}
@@ -3947,11 +3938,11 @@ public class GameManagerMP: MonoBehaviour
 				{
 					if (payListTemp[m].shrugedList == null || payListTemp[m].shrugedList.Count <= 0)
 					{
-						boardScript.RemoveChipsFromChannel(payListTemp[m].channelId, (int)payListTemp[m].amount);
+						boardScript.RemoveChipsFromChannel(payListTemp[m].channelId, payListTemp[m].amount);
 					}
 				}
 
-				boardScript.RemoveChipsFromChannelMP(payListTemp[m].channelId, (int)payListTemp[m].amount);
+				boardScript.RemoveChipsFromChannelMP(payListTemp[m].channelId, payListTemp[m].amount);
 			}
 		}
 		payList.RemoveAll(t => payListTemp.Contains(t));
@@ -3960,8 +3951,8 @@ public class GameManagerMP: MonoBehaviour
 	[PunRPC]
 	public void ShowShrugEffect(long aPid, int cid)
 	{
-		int findSlotIndex = playerScript.FindPlayerSlotByPId(aPid).id;
-		boardScript.PayChipShrugEffect(cid, 0, (int)myChips[3].value, findSlotIndex, true, true);
+		int sid = playerScript.FindPlayerSlotByPId(aPid).id;
+		boardScript.PayChipShrugEffect(cid, 0, myChips[3].value, sid, true, true);
 	}
 
 	void ResetShrugData()
@@ -4020,20 +4011,19 @@ public class GameManagerMP: MonoBehaviour
 		}
 	}
 
-	public void OpenPanel(GameObject gameObject)
+	public void OpenPanel(GameObject panel)
 	{
-		gameObject.SetActive(true);
+		panel.SetActive(true);
 	}
 
-	public void ClosePanel(GameObject gameObject)
+	public void ClosePanel(GameObject panel)
 	{
-		gameObject.SetActive(false);
+		panel.SetActive(false);
 	}
 
 	public long GetLocalPlayerId()
 	{
-		long localPid = CombuManager.localUser.idLong;
-		return localPid;
+		return CombuManager.localUser.idLong;
 	}
 
 	public List<PlayerPayChip> GetMyPayChip()
@@ -4055,8 +4045,7 @@ public class GameManagerMP: MonoBehaviour
 	{
 		DateTime localDate = DateTime.Now;
 		string strDate = localDate.ToString("mmssffff");
-		long cpID = UnityEngine.Random.Range(100000, 999999) * 100 + Int64.Parse(strDate);
-		return cpID;
+		return UnityEngine.Random.Range(100000, 999999) * 100 + Int64.Parse(strDate);
 	}
 	// End Region
 }
