@@ -1306,11 +1306,11 @@ public class BoardManagerMP : MonoBehaviour {
 	public void PayChipEffect (int cid, int chips, int slotId) {
 		Sprite SpriteObj = GameManagerMP.instance.myChips[0].imageEffect;
 
-		if (chips >= (int)GameManagerMP.instance.myChips[3].value) {
+		if (chips >= GameManagerMP.instance.myChips[3].value) {
 			SpriteObj = GameManagerMP.instance.myChips[3].imageEffect;
-		} else if (chips >= (int)GameManagerMP.instance.myChips[2].value) {
+		} else if (chips >= GameManagerMP.instance.myChips[2].value) {
 			SpriteObj = GameManagerMP.instance.myChips[2].imageEffect;
-        } else if (chips >= (int)GameManagerMP.instance.myChips[1].value) {
+        } else if (chips >= GameManagerMP.instance.myChips[1].value) {
 			SpriteObj = GameManagerMP.instance.myChips[1].imageEffect;
 		}
 
@@ -1330,11 +1330,11 @@ public class BoardManagerMP : MonoBehaviour {
 	public void PayChipShrugEffect (int cidFrom, int cidTo, int chips, int slotId, bool isMovehand, bool isShrug) {
 		Sprite SpriteObj = GameManagerMP.instance.myChips[0].imageEffect;
 
-		if (chips >= (int)GameManagerMP.instance.myChips[3].value) {
+		if (chips >= GameManagerMP.instance.myChips[3].value) {
 			SpriteObj = GameManagerMP.instance.myChips[3].imageEffect;
-		} else if (chips >= (int)GameManagerMP.instance.myChips[2].value) {
+		} else if (chips >= GameManagerMP.instance.myChips[2].value) {
 			SpriteObj = GameManagerMP.instance.myChips[2].imageEffect;
-		} else if (chips >= (int)GameManagerMP.instance.myChips[1].value) {
+		} else if (chips >= GameManagerMP.instance.myChips[1].value) {
 			SpriteObj = GameManagerMP.instance.myChips[1].imageEffect;
 		}
 
